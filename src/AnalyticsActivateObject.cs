@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AnalyticsActivateObject : SuperAnalytics {
+	virtual public void OnEnable(){
+		AnalyticsLogEvent (ON_SHOW);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SceneDataCollector : SceneDataGetter {
+	void OnDestroy() {
+		// Destroying the transfer object ends its DontDestroyOnLoad lifetime when this scene's
+		// collector goes away.
+		Destroy(dataTransfer.gameObject);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using System;
+
+public class SceneEntity
+{
+	public string name;
+	public Progress progress;
+}
