@@ -1,4 +1,3 @@
-using LevelSystem;
 using UnityEngine;
 using SmartLocalization;
 using UnityEngine.UI;

@@ -1,0 +1,6 @@
+public enum AdType
+{
+	DEFAULT,
+	BONUS_COINS_PER_LEVEL,
+	BONUS_COINS_DAILY_REWARD
+}

@@ -1,0 +1,30 @@
+// Stand-in for the AdColony SDK: a configured zone's video ad shows at once and reports through OnVideoFinished that it was watched to the end.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class AdColony
+{
+	public delegate void VideoFinishedDelegate(bool adShown);
+	public static event VideoFinishedDelegate OnVideoFinished;
+	static readonly List<string> zones = new List<string>();
+
+	static AdColony()
+	{
+		Engine.onReset += () => { zones.Clear(); OnVideoFinished = null; };
+	}
+
+	public static void Configure(string appVersion, string appId, params string[] zoneIds)
+	{
+		zones.AddRange(zoneIds);
+	}
+
+	public static bool ShowVideoAd(string zoneId)
+	{
+		if (!zones.Contains(zoneId)) {
+			return false;
+		}
+		Debug.Log("AdColony: video " + zoneId + " shown to the end");
+		if (OnVideoFinished != null) OnVideoFinished(true);
+		return true;
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine: Color (RGBA floats 0..1 and the named colors).
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Color
+	{
+		public float r, g, b, a;
+
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+
+		public static Color white => new Color(1, 1, 1);
+		public static Color black => new Color(0, 0, 0);
+		public static Color clear => new Color(0, 0, 0, 0);
+		public static Color red => new Color(1, 0, 0);
+		public static Color green => new Color(0, 1, 0);
+		public static Color blue => new Color(0, 0, 1);
+		public static Color cyan => new Color(0, 1, 1);
+		public static Color magenta => new Color(1, 0, 1);
+		public static Color yellow => new Color(1, 0.921568632f, 0.0156862754f);
+	}
+}
