@@ -164,17 +164,30 @@ public class J4_SceneLoadingTests : EngineTest
 		target.position = new Vector3 (5, 1, 0);
 		var teleport = Add<TeleportTrigger> (Make ("Teleport"), t => t.target = target);
 		var body = Body ();
+		var dgtt = Add<DontGoThroughThings> (body.gameObject);
 		teleport.SendMessage ("OnTriggerEnter2D", body);
 		Run (0.1f);
 		Assert.InRange (Alpha, 0.3f, 0.6f);
 		Assert.Equal (Vector3.zero, body.transform.position);
 		Run (0.14f);
 		Assert.Equal (target.position, body.transform.position);
+		Assert.True (dgtt.enabled);
 		Run (1.1f);
 		Assert.Equal (0f, Alpha);
 		body.transform.position = Vector3.zero;
 		teleport.hideAndShow = false;
 		teleport.SendMessage ("OnCollisionEnter2D", new Collision2D (body));
 		Assert.Equal (target.position, body.transform.position);
+	}
+
+	[Fact]
+	public void PostLoadingWithoutHiderLogsAnError ()
+	{
+		var errors = new List<string> ();
+		Application.LogCallback log = (text, trace, type) => errors.Add (text);
+		Application.logMessageReceived += log;
+		Make ("Main Camera", g => Add<PostLoading> (g));
+		Application.logMessageReceived -= log;
+		Assert.Contains ("Hider is null", errors);
 	}
 }
