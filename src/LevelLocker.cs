@@ -37,8 +37,8 @@ public class LevelLocker : MonoBehaviour
 
     public static bool IsLocked(string sceneName)
     {
-        // Always false, so no level is reported as locked by this method.
-        return false;
+        // Locked while the stored unlock time lies ahead.
+        return DateTime.Now < GetUnlockTime(sceneName);
     }
 
     public void Lock()

@@ -29,6 +29,7 @@ public class TrophyLevelMenuVisualizer : SceneDataGetter
 
 		string sceneName = levelName.text;
 		changeSceneTrigger.sceneName = sceneName;
+		trophy = TrophyGroupData.Load(sceneName).trophies[trophyIndex];
 
 		// Only the icon matching the trophy type is activated. The other two icons keep their
 		// current active state.
