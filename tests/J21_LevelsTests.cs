@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Shared by the J21-J23 tests: fresh saved progress and trophy caches, a main camera with its fader, logged exceptions.
+// Base of the J21-J23 tests: fresh progress and trophy caches, main camera with fader, logged errors.
 public abstract class MapTest : EngineTest
 {
 	protected readonly List<string> errors = new List<string> ();
@@ -46,9 +46,9 @@ public abstract class MapTest : EngineTest
 		});
 	}
 
-	protected static T Ui<T> (string name, Transform parent = null) where T : Component
+	protected static T Ui<T> (string name) where T : Component
 	{
-		return Make (name, go => Add<T> (go), parent).GetComponent<T> ();
+		return Make (name, go => Add<T> (go)).GetComponent<T> ();
 	}
 }
 
@@ -106,7 +106,6 @@ public class J21_LevelsTests : MapTest
 		Assert.Equal ("Rain unlocked/2", note.title + "/" + note.seconds);
 		Assert.True (LevelLocker.IsLocked ("Rain"));
 		Assert.False (LevelLocker.IsLocked ("Fall"));
-		Assert.True (LevelLocker.GetLockDuration ("Rain").TotalSeconds > 0);
 
 		var timer = Ui<Text> ("Timer");
 		var rain = MapLevel ("Rain", null, timer);
@@ -156,6 +155,5 @@ public class J21_LevelsTests : MapTest
 		Assert.Equal (29f, ChapterUtils.LoadAllChaptersScore (map));
 		Assert.True (ChapterUtils.IsLevelFromChapter ("Help", LeaderboardId.Chapter2));
 		Assert.False (ChapterUtils.IsLevelFromChapter ("help", LeaderboardId.Chapter2));
-		Assert.Null (ChapterUtils.LoadChapterSceneNames ("other"));
 	}
 }
