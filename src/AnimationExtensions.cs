@@ -7,11 +7,11 @@ public class AnimationExtensions : MonoBehaviour
 { 
 	public void Play( Animation animation, string clipName, bool useTimeScale, System.Action onComplete ) 
 	{
-        StartCoroutine(PlayAnimation(animation, clipName, false, onComplete));
+        StartCoroutine(PlayAnimation(animation, clipName, useTimeScale, onComplete));
 	}
 
 	/// <summary>
-	/// Steps the clip by real time, so it advances even when Time.timeScale is zero.
+	/// Without useTimeScale, steps the clip by real time, so it advances even when Time.timeScale is zero.
 	/// </summary>
 	private IEnumerator PlayAnimation( Animation animation, string clipName, bool useTimeScale, System.Action onComplete )
     {
