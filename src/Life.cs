@@ -303,14 +303,14 @@ public class Life : MonoBehaviour {
 		// Heal above maxHeal overflows into armour. Example: max 100, heal 90, add 30 gives heal
 		// 100 and armour +20, capped at maxArmor.
 		heal += newHeal;
+		newHeal = heal - maxHeal;
 		if (heal > maxHeal)
 		{
-			newHeal = heal - maxHeal;
 			heal = maxHeal;
 		}
 		
-		// If heal did not overflow, newHeal keeps its full value, so armour also grows by the
-		// whole amount.
+		// newHeal now holds only the overflow; if heal did not overflow it is not above zero, so
+		// armour stays as it was.
 		if (newHeal > 0)
 		{
 			armor += newHeal;
