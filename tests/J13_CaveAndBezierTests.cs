@@ -122,4 +122,68 @@ public class J13_CaveAndBezierTests : EngineTest
 			Assert.True (sides.Any (s => Enumerable.Range (0, 4001).Min (i => Vector3.Distance (tip, s.Interp (i / 4000f))) < 0.05f), "killer " + k);
 		}
 	}
+
+	BezierCurve Bezier (out BezierCurve b)
+	{
+		var point = Make ("point");
+		BezierCurve a = null, bb = null;
+		Make ("B", g => { g.transform.position = new Vector3 (20, 10); bb = Add<BezierCurve> (g); });
+		Make ("A", g => a = Add<BezierCurve> (g, c => { c.next = new[] { bb }; c.pointObject = point; c.generatePoint = true; bb.previous = c; }));
+		Engine.Frame (0.02f);
+		b = bb;
+		return a;
+	}
+
+	static Transform[] Laid (BezierCurve a)
+	{
+		return Find (a.transform, "PathFrom").Cast<Transform> ().ToArray ();
+	}
+
+	static void CheckWalk (BezierCurve a, Vector3 end)
+	{
+		Transform[] p = Laid (a);
+		Near (p [0].position, new Vector3 (5, 0));
+		for (int i = 1; i < p.Length; i++) {
+			Assert.InRange (Vector3.Distance (p [i - 1].position, p [i].position), 1.99f, 2.01f);
+			Assert.True (i < 2 || Vector3.Distance (p [i - 2].position, p [i].position) > 2.5f);
+		}
+		Assert.InRange (Vector3.Distance (p [p.Length - 1].position, end), 0f, 2f);
+	}
+
+	[Fact]
+	public void J14_PointsFollowTheCubicPathToTheNextNodeAndGoWhenTurnedOff ()
+	{
+		var a = Bezier (out BezierCurve b);
+		CheckWalk (a, new Vector3 (20, 10) - new Vector3 (20, 10).normalized * 5);
+		Assert.Equal (7, Laid (a).Length);
+		b.transform.position = new Vector3 (0, -30);
+		Engine.Frame (0.02f);
+		CheckWalk (a, new Vector3 (0, -25));
+		a.generatePoint = false;
+		Engine.Frame (0.02f);
+		Assert.Empty (Laid (a));
+	}
+
+	[Fact]
+	public void J14_HandlesAreKeptAcrossEnablesUntilDefaultMagnet ()
+	{
+		var a = Bezier (out BezierCurve b);
+		Transform start = Find (a.transform, "StartMagnet"), end = Find (a.transform, "EndMagnet");
+		Vector3 endHandle = new Vector3 (20, 10) - new Vector3 (20, 10).normalized * 10;
+		Near (start.position, new Vector3 (10, 0));
+		Near (end.position, endHandle);
+		start.position = new Vector3 (0, 10);
+		end.position = new Vector3 (30, 0);
+		Engine.Frame (0.02f);
+		a.enabled = false;
+		a.enabled = true;
+		a.distanceBetweenPoints = 100;
+		Engine.Frame (0.02f);
+		Assert.Single (Laid (a));
+		Near (Find (a.transform, "StartMagnet").position, new Vector3 (0, 10));
+		Near (Find (a.transform, "EndMagnet").position, new Vector3 (30, 0));
+		a.DefaultMagnet ();
+		Near (Find (a.transform, "StartMagnet").position, new Vector3 (10, 0));
+		Near (Find (a.transform, "EndMagnet").position, endHandle);
+	}
 }
