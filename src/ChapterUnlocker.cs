@@ -94,7 +94,7 @@ public class ChapterUnlocker : MonoBehaviour
 
     bool IsLocked()
     {
-        return false;
+        return PlayerPrefs.GetInt(KEY, 1) == 1;
     }
 
     void SetLocked(bool value)

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): once initialized an ad is always ready, and Show reports it at once as watched to the end.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): once initialized an ad is ready and Show reports it at once as watched to the end, unless a test sets noFill or result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -15,10 +15,13 @@ namespace UnityEngine.Advertisements
 		public static bool UnityDeveloperInternalTestMode;
 		public static bool isInitialized { get; private set; }
 		public static bool isSupported { get { return true; } }
+		// Test only: no ad to fill (IsReady false), and the result Show reports.
+		public static bool noFill;
+		public static ShowResult result = ShowResult.Finished;
 
 		static Advertisement()
 		{
-			Engine.onReset += () => isInitialized = false;
+			Engine.onReset += () => { isInitialized = noFill = false; result = ShowResult.Finished; };
 		}
 
 		public static void Initialize(string appId, bool testMode)
@@ -28,13 +31,13 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady()
 		{
-			return isInitialized;
+			return isInitialized && !noFill;
 		}
 
 		public static void Show(string zoneId, ShowOptions options)
 		{
-			Debug.Log("Advertisement: ad " + zoneId + " shown to the end");
-			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+			Debug.Log("Advertisement: ad " + zoneId + " shown: " + result);
+			if (options != null && options.resultCallback != null) options.resultCallback(result);
 		}
 	}
 }
