@@ -69,7 +69,6 @@ public class AchieveTrigger : AnimationTrigger {
                 float needToIncrement = progress - UM_GameServiceManager.Instance.GetAchievementProgress(achieveKey);
                 if (needToIncrement > 0)
                 {
-                    needToIncrement = needToIncrement / 100;
 					gameObject.Log("Increment on " + needToIncrement);
                     UM_GameServiceManager.Instance.IncrementAchievement(achieveKey, needToIncrement);
                 }

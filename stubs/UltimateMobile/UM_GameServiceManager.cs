@@ -47,6 +47,13 @@ public class UM_GameServiceManager : MonoBehaviour
 		}
 	}
 
+	// Signs out at once.
+	public void Disconnect()
+	{
+		SetState(UM_ConnectionState.DISCONNECTED);
+		if (OnPlayerDisconnected != null) OnPlayerDisconnected();
+	}
+
 	// Sign-in answers on the next frame, as a real service answers later.
 	void Update()
 	{
