@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using SmartLocalization;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class J26_AppStartTests : EngineTest
+{
+	int first, other, hidden;
+
+	static T Made<T> (Action<T> setUp) where T : Component
+	{
+		return Make (typeof(T).Name, g => Add (g, setUp)).GetComponent<T> ();
+	}
+
+	[Fact]
+	public void J26_InitializerCountsStartsAndGoesOnToFirstOrOther ()
+	{
+		Action start = () => Made<Initializer> (i => { i.loadNextSceneAfterStart = 1; i.first.AddListener (() => first++); i.other.AddListener (() => other++); });
+		start ();
+		Run (0.9f);
+		Assert.Equal (0, first);
+		Run (0.2f);
+		Assert.Equal (new[] { 1, 0, 1 }, new[] { first, other, Initializer.CountOfGameStarted () });
+		Assert.True (Facebook.Unity.FB.IsInitialized && UM_InAppPurchaseManager.Client.IsConnected);
+		Engine.Reset ();
+		start ();
+		Run (1.1f);
+		Assert.Equal (new[] { 1, 1, 2 }, new[] { first, other, Initializer.CountOfGameStarted () });
+	}
+
+	[Fact]
+	public void NotificationsFollowTheTimelineOnceInSevenDays ()
+	{
+		var now = DateTime.Now;
+		Action start = () => { Add<LocalNotificationInitializer> (Make ("Notes")); Engine.Frame (0.02f); };
+		start ();
+		var list = UM_NotificationController.Instance.scheduled;
+		Assert.Equal (22, list.Count);
+		Assert.Equal (5400, list [0].seconds);
+		Assert.InRange (list [1].seconds - (now.Date.AddDays (1).AddHours (13) - now).TotalSeconds, -2, 2);
+		for (int i = 2; i < 22; i++) {
+			Assert.Equal (new[] { 10800, 57600, 18000 } [i % 3], list [i].seconds - list [i - 1].seconds);
+			int n = Array.FindIndex (new[] { 1, 2, 3, 4 }, k => LanguageManager.Instance.GetTextValue ("UI_LOCAL_NOTIFICATION_TITLE_" + k) == list [i].title) + 1;
+			Assert.Equal (LanguageManager.Instance.GetTextValue ("UI_LOCAL_NOTIFICATION_MESSAGE_" + n), list [i].message);
+		}
+		Engine.Reset ();
+		start ();
+		Assert.Empty (UM_NotificationController.Instance.scheduled);
+		PlayerPrefs.SetString ("recal_user_to_game", now.AddDays (-8).ToString ());
+		start ();
+		Assert.Equal (22, UM_NotificationController.Instance.scheduled.Count);
+	}
+
+	[Fact]
+	public void RateDialogShowsFromEnoughStartsUntilNeverOrRated ()
+	{
+		Func<GameObject> dialog = () => Made<LoveMelveNia> (l => l.onDisable.AddListener (() => hidden++)).gameObject;
+		PlayerPrefs.SetInt (Initializer.COUNT_OF_GAME_STARTED, 1);
+		Assert.False (dialog ().activeSelf);
+		PlayerPrefs.SetInt (Initializer.COUNT_OF_GAME_STARTED, 2);
+		var shown = dialog ();
+		shown.GetComponent<LoveMelveNia> ().UserDoesntWantToLikeNow ();
+		Assert.False (shown.activeSelf);
+		Assert.True (dialog ().activeSelf);
+		dialog ().GetComponent<LoveMelveNia> ().UserDoesntLike ();
+		Assert.False (dialog ().activeSelf);
+		PlayerPrefs.SetInt ("LOVE_MELVENIA_DIALOG_RESULT", 1);
+		var output = new StringWriter ();
+		var console = Console.Out;
+		Console.SetOut (output);
+		dialog ().GetComponent<LoveMelveNia> ().UserRated ();
+		Console.SetOut (console);
+		Assert.Contains ("market://details?id=", output.ToString ());
+		Assert.False (dialog ().activeSelf);
+		Assert.Equal (3, hidden);
+	}
+
+	[Fact]
+	public void TvGreetsFirstOnlyOnceAndItsButtonsSetMonologues ()
+	{
+		Func<PlanetMenuTVActor> tv = () => Made<PlanetMenuTVActor> (t => { t.tv = Add<Button> (Make ("Tv")); t.moon = Add<Button> (Make ("Moon")); t.gramophone = Add<Button> (Make ("Gramophone")); t.flowetPot = Add<Button> (Make ("Pot")); });
+		var actor = tv ();
+		var triggers = actor.GetComponent<Animator> ().triggers;
+		foreach (var b in new[] { actor.tv, actor.moon, actor.gramophone, actor.flowetPot, actor.tv }) b.OnPointerClick (null);
+		Assert.Equal (new[] { "Start greatings 0", "Screen monologue 0", "Monologue moon", "Monologue gramophone", "Monologue flower pot", "Screen monologue 1" }, triggers);
+		Engine.Reset ();
+		Assert.Equal (new[] { "Start greatings 1" }, tv ().GetComponent<Animator> ().triggers);
+	}
+}
