@@ -23,6 +23,7 @@ public class ImageShare : MonoBehaviour
     private IEnumerator AsyncTask()
     {
         // grab a screenshot
+        yield return new WaitForEndOfFrame();
         Texture2D cameraImage = new Texture2D(Screen.width, Screen.height);
         cameraImage.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         cameraImage.Apply();

@@ -49,8 +49,12 @@ namespace UnityEngine
 
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-		// Copies screen pixels into the texture; nothing is drawn here, so there are none to copy.
-		public void ReadPixels(Rect source, int destX, int destY) { }
+		// Copies screen pixels into the texture; nothing is drawn here, so there are none to copy. As in Unity, the
+		// screen can only be read at the end of a frame (after WaitForEndOfFrame).
+		public void ReadPixels(Rect source, int destX, int destY)
+		{
+			if (!Engine.drawing) Debug.LogError("ReadPixels was called to read pixels from system frame buffer, while not inside drawing frame.");
+		}
 
 		// Uploads the pixels to the graphics card; there is none.
 		public void Apply() { }

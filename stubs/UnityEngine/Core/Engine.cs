@@ -41,6 +41,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static string pendingLoad;
 		static bool inFrame;
+		internal static bool drawing;
 		static double fixedTime;
 
 		public static event Action onReset;
@@ -71,7 +72,9 @@ namespace UnityEngine
 				if (!Send(i.owner, i.method)) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 			}
 			Each("LateUpdate", c => c.started_, null);
+			drawing = true;
 			Resume(1);
+			drawing = false;
 			var due = destroys.FindAll(d => d.at <= Time.time);
 			destroys.RemoveAll(d => d.at <= Time.time);
 			foreach (var d in due) Object.DestroyImmediate(d.obj);
