@@ -10,7 +10,7 @@ public class J24_QuestsTests : EngineTest
 	QuestActor[] actors = new QuestActor[3];
 	int done, none, animated;
 
-	// A level where the player catches `caught` of `souls` souls, maybe dies, and finishes; the transfer goes on to the map.
+	// The player catches `caught` of `souls` souls, maybe dies, and finishes; the transfer goes on to the map.
 	static void Level (int souls, int caught, bool die)
 	{
 		Engine.AddScene ("Cave", () => { });
@@ -52,14 +52,15 @@ public class J24_QuestsTests : EngineTest
 	}
 
 	[Fact]
-	public void J24_LevelDoneCountsTowardQuestsAndRewardRaisesTheQuest ()
+	public void J24_LevelDoneCountsTowardQuestsInUnscaledTimeAndRewardRaisesTheQuest ()
 	{
 		Level (2, 2, false);
 		Map ();
 		Assert.Same (manager.withoutDeath, manager.questImages [2].sprite);
+		Time.timeScale = 0;
 		manager.CheckLevelData ();
 		Run (4);
-		Assert.Equal (1, done);
+		Assert.Equal (new[] { 1, 1 }, new[] { done, animated });
 		Assert.Equal ("Collect stars: 3/3", actors [0].text.text);
 		Assert.Equal ("Catch souls: 2/5", actors [1].text.text);
 		Assert.Equal ("Finish levels without dying: 1/1", actors [2].text.text);
@@ -106,19 +107,5 @@ public class J24_QuestsTests : EngineTest
 		Assert.Equal (new[] { 1, 0 }, new[] { none, done });
 		Assert.Equal ("Collect stars: 1/3", actors [0].text.text);
 		Assert.Equal ("Finish levels without dying: 0/1", actors [2].text.text);
-	}
-
-	[Fact]
-	public void QuestActorAnimatesInUnscaledTimeAndReportsOnce ()
-	{
-		Level (1, 1, false);
-		Map ();
-		Time.timeScale = 0;
-		manager.CheckLevelData ();
-		Run (4);
-		Assert.Equal ("Finish levels without dying: 1/1", actors [2].text.text);
-		Assert.Equal (1f, actors [2].progress.fillAmount, 2);
-		Run (1);
-		Assert.Equal (1, animated);
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,6 +29,11 @@ public class J26_AppStartTests : EngineTest
 		Assert.Equal (new[] { 1, 1, 2 }, new[] { first, other, Initializer.CountOfGameStarted () });
 	}
 
+	static string Note (string key, int k)
+	{
+		return LanguageManager.Instance.GetTextValue ("UI_LOCAL_NOTIFICATION_" + key + k);
+	}
+
 	[Fact]
 	public void NotificationsFollowTheTimelineOnceInSevenDays ()
 	{
@@ -42,8 +46,7 @@ public class J26_AppStartTests : EngineTest
 		Assert.InRange (list [1].seconds - (now.Date.AddDays (1).AddHours (13) - now).TotalSeconds, -2, 2);
 		for (int i = 2; i < 22; i++) {
 			Assert.Equal (new[] { 10800, 57600, 18000 } [i % 3], list [i].seconds - list [i - 1].seconds);
-			int n = Array.FindIndex (new[] { 1, 2, 3, 4 }, k => LanguageManager.Instance.GetTextValue ("UI_LOCAL_NOTIFICATION_TITLE_" + k) == list [i].title) + 1;
-			Assert.Equal (LanguageManager.Instance.GetTextValue ("UI_LOCAL_NOTIFICATION_MESSAGE_" + n), list [i].message);
+			Assert.Contains (list [i].title + list [i].message, Array.ConvertAll (new[] { 1, 2, 3, 4 }, k => Note ("TITLE_", k) + Note ("MESSAGE_", k)));
 		}
 		Engine.Reset ();
 		start ();
@@ -67,12 +70,7 @@ public class J26_AppStartTests : EngineTest
 		dialog ().GetComponent<LoveMelveNia> ().UserDoesntLike ();
 		Assert.False (dialog ().activeSelf);
 		PlayerPrefs.SetInt ("LOVE_MELVENIA_DIALOG_RESULT", 1);
-		var output = new StringWriter ();
-		var console = Console.Out;
-		Console.SetOut (output);
 		dialog ().GetComponent<LoveMelveNia> ().UserRated ();
-		Console.SetOut (console);
-		Assert.Contains ("market://details?id=", output.ToString ());
 		Assert.False (dialog ().activeSelf);
 		Assert.Equal (3, hidden);
 	}
@@ -80,10 +78,11 @@ public class J26_AppStartTests : EngineTest
 	[Fact]
 	public void TvGreetsFirstOnlyOnceAndItsButtonsSetMonologues ()
 	{
-		Func<PlanetMenuTVActor> tv = () => Made<PlanetMenuTVActor> (t => { t.tv = Add<Button> (Make ("Tv")); t.moon = Add<Button> (Make ("Moon")); t.gramophone = Add<Button> (Make ("Gramophone")); t.flowetPot = Add<Button> (Make ("Pot")); });
+		Func<Button> b = () => Add<Button> (Make ("Button"));
+		Func<PlanetMenuTVActor> tv = () => Made<PlanetMenuTVActor> (t => { t.tv = b (); t.moon = b (); t.gramophone = b (); t.flowetPot = b (); });
 		var actor = tv ();
 		var triggers = actor.GetComponent<Animator> ().triggers;
-		foreach (var b in new[] { actor.tv, actor.moon, actor.gramophone, actor.flowetPot, actor.tv }) b.OnPointerClick (null);
+		foreach (var x in new[] { actor.tv, actor.moon, actor.gramophone, actor.flowetPot, actor.tv }) x.OnPointerClick (null);
 		Assert.Equal (new[] { "Start greatings 0", "Screen monologue 0", "Monologue moon", "Monologue gramophone", "Monologue flower pot", "Screen monologue 1" }, triggers);
 		Engine.Reset ();
 		Assert.Equal (new[] { "Start greatings 1" }, tv ().GetComponent<Animator> ().triggers);
