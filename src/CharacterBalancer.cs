@@ -8,7 +8,7 @@ public class CharacterBalancer : MonoBehaviour
     public float smooth = 1;
     
     [Range(0f, 360f)]
-    public float offset = 180;
+    public float offset = 0;
 
     float lastDetectTime;
 
@@ -33,9 +33,8 @@ public class CharacterBalancer : MonoBehaviour
         if (Time.time > lastDetectTime + delay)
         {
             angle = transform.rotation.eulerAngles.z;
-            // The angle is shifted by offset and wrapped into the range -180 to 180. With offset
-            // 180, an upright body reads 180 and turns fully over, so the rest position is upside
-            // down.
+            // The angle is shifted by offset and wrapped into the range -180 to 180, so with offset
+            // 0 the body rests upright.
             angle += offset;
             angle %= 360;
 
