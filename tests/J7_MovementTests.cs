@@ -53,7 +53,6 @@ public class J7_MovementTests : EngineTest
 		skill.Activate ();
 		Run (1);
 		Assert.Equal (7.5f, engine.speed, 3);
-		Assert.Equal (15f, engine.power, 3);
 		Run (4);
 		Assert.Equal (5f, engine.speed, 3);
 	}

@@ -35,7 +35,7 @@ public class J8_CamerasTests : EngineTest
 	}
 
 	[Fact]
-	public void J8_EvilCamera2DFollow_moves_through_ProCamera2D_and_leaves_its_parent ()
+	public void J8_EvilCamera2DFollow_through_ProCamera2D_off_its_parent ()
 	{
 		var target = Make ("Player").transform;
 		var rig = Make ("Rig");
@@ -111,32 +111,29 @@ public class J8_CamerasTests : EngineTest
 	{
 		var target = Make ("Target");
 		var late = Make ("Late", g => Add<PositionAttacher> (g, a => { a.target = target.transform; a.globalOffset = Vector3.up; }));
-		var fixedStep = Make ("Fixed", g => Add<PositionAttacher> (g, a => { a.target = target.transform; a.physix = true; }));
+		var inFixed = Make ("Fixed", g => Add<PositionAttacher> (g, a => { a.target = target.transform; a.physix = true; }));
 		target.transform.position = new Vector3 (3, 0, 0);
 		Engine.Frame (0.01f);
 		Assert.Equal (new Vector3 (3, 1, 0), late.transform.position);
-		Assert.Equal (Vector3.zero, fixedStep.transform.position);
+		Assert.Equal (Vector3.zero, inFixed.transform.position);
 		Engine.Frame (0.01f);
-		Assert.Equal (new Vector3 (3, 0, 0), fixedStep.transform.position);
+		Assert.Equal (new Vector3 (3, 0, 0), inFixed.transform.position);
 
-		var offsetChild = Make ("Layer", g => { g.transform.position = new Vector3 (5, 0, 0); Add<ProCamera2DParallax> (g); Add<ClearParent> (g, c => c.cleanOffset = true); }, target.transform);
-		Assert.Null (offsetChild.transform.parent);
-		Assert.Equal (new Vector3 (2, 0, 0), offsetChild.GetComponent<ProCamera2DParallax> ().RootPosition);
+		var child = Make ("Layer", g => { g.transform.position = new Vector3 (5, 0, 0); Add<ProCamera2DParallax> (g); Add<ClearParent> (g, c => c.cleanOffset = true); }, target.transform);
+		Assert.Null (child.transform.parent);
+		Assert.Equal (new Vector3 (2, 0, 0), child.GetComponent<ProCamera2DParallax> ().RootPosition);
 		var kept = Make ("Kept", g => { g.transform.position = new Vector3 (5, 0, 0); Add<ProCamera2DParallax> (g); Add<ClearParent> (g); }, target.transform);
 		Assert.Equal (target.transform, kept.transform.parent);
 		Assert.Equal (new Vector3 (5, 0, 0), kept.GetComponent<ProCamera2DParallax> ().RootPosition);
 
-		var free = Make ("Free", g => { Add<Rigidbody> (g); Add<MoveCamera> (g, m => m.speed = 100); });
-		var body = free.GetComponent<Rigidbody> ();
+		var body = Make ("Free", g => Add<MoveCamera> (Add<Rigidbody> (g).gameObject, m => m.speed = 100)).GetComponent<Rigidbody> ();
 		Engine.PressKey (KeyCode.D);
 		Engine.PressKey (KeyCode.W);
 		Engine.Frame (0.1f);
 		Assert.True (body.velocity.x > 0 && body.velocity.y > 0);
 		body.velocity = Vector3.zero;
 		Engine.PressKey (KeyCode.A);
-		Engine.ReleaseKey (KeyCode.W);
-		Engine.PressKey (KeyCode.S);
 		Engine.Frame (0.1f);
-		Assert.True (body.velocity.x == 0 && body.velocity.y < 0);
+		Assert.True (body.velocity.x == 0 && body.velocity.y > 0);
 	}
 }

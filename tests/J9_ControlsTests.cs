@@ -90,7 +90,7 @@ public class J9_ControlsTests : EngineTest
 	}
 
 	[Fact]
-	public void J9_TouchKitMover_pans_up_to_its_border_unless_paused_and_goes_back ()
+	public void J9_TouchKitMover_pans_to_its_border_unless_paused_and_goes_back ()
 	{
 		Make ("Main Camera", g => { g.tag = "MainCamera"; Add<Camera> (g); });
 		var border = Make ("Border", g => g.transform.position = new Vector3 (3, 0, 0));
