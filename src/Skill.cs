@@ -93,9 +93,9 @@ public abstract class Skill : MonoBehaviour
         else
         {
             List<float> durations = GetDurations_private();
-            // Level starts at 1, so level 1 reads durations[1]. The index is clamped to the last
-            // entry. Shield {1,2}: level 1 gives 2 s, and so does level 5.
-            int level = Mathf.Min(durations.Count - 1, this.Level);
+            // Level starts at 1, so level L reads durations[L - 1]. The index is clamped to the last
+            // entry. Shield {1,2}: level 1 gives 1 s, level 5 gives 2 s.
+            int level = Mathf.Min(durations.Count - 1, this.Level - 1);
             return durations[level];
         }
     }
