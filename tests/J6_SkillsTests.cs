@@ -70,11 +70,11 @@ public class J6_SkillsTests : EngineTest
 	public void J6_SpeedUpScalesThePlayerEngineAndPutsItBack ()
 	{
 		PlayerPrefs.SetInt ("SPEEDUP_LEVEL", 2);
-		var speedUp = Skill<SkillSpeedUp> (1, s => { s.engine = engine; s.scaleX = 2; });
+		var speedUp = Skill<SkillSpeedUp> (1, s => { s.engine = engine; s.scaleX = 2; s.scaleY = 3; });
 		Func<string> values = () => string.Join (" ", engine.power, engine.speed, engine.xSmoothGoing, engine.xSmoothStopping, engine.ySmoothFlying, engine.ySmoothFalling);
 		speedUp.Activate ();
 		Run (2f);
-		Assert.Equal ("15 10 10 4 7.5 3", values ());
+		Assert.Equal ("30 10 10 4 15 6", values ());
 		Run (2.06f); // level 2: 4 s
 		Assert.False (speedUp.IsActive);
 		Assert.Equal ("10 5 5 2 5 2", values ());
