@@ -49,8 +49,8 @@ public class SuperAnalytics : MonoBehaviour
 			GoogleAnalyticsV3.instance.LogEvent (category, action, fullLabel, value);
 		}
 		GameAnalyticsSDK.GameAnalytics.NewDesignEvent (eventName, value);
-		Amplitude.Instance.logEvent (eventName, parameters ?? new Dictionary<string, object> ());
-		Analytics.Flurry.Instance.LogEvent (eventName, stringParameters ?? new Dictionary<string, string> ());
+		Amplitude.Instance.logEvent (eventName, parameters);
+		Analytics.Flurry.Instance.LogEvent (eventName, stringParameters);
 	}
 
 	public static void AnalyticsLogError (GameObject gameObject, string message)
