@@ -8,8 +8,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 	public class CameraTarget
 	{
 		public Transform TargetTransform;
-		public float TargetInfluenceH = 1f;
-		public float TargetInfluenceV = 1f;
 	}
 
 	public class ProCamera2D : MonoBehaviour
@@ -38,7 +36,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
 		public CameraTarget AddCameraTarget(Transform targetTransform, float targetInfluenceH = 1f, float targetInfluenceV = 1f)
 		{
-			var target = new CameraTarget { TargetTransform = targetTransform, TargetInfluenceH = targetInfluenceH, TargetInfluenceV = targetInfluenceV };
+			var target = new CameraTarget { TargetTransform = targetTransform };
 			CameraTargets.Add(target);
 			return target;
 		}

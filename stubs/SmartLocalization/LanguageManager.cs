@@ -19,13 +19,11 @@ namespace SmartLocalization
 			get {
 				if (instance == null) {
 					instance = new LanguageManager();
-					instance.ChangeLanguage(new SmartCultureInfo("en", "English"));
+					instance.ChangeLanguage(new SmartCultureInfo("en"));
 				}
 				return instance;
 			}
 		}
-
-		public SmartCultureInfo CurrentlyLoadedCulture { get; private set; }
 
 		public string GetTextValue(string key)
 		{
@@ -42,7 +40,7 @@ namespace SmartLocalization
 		public SmartCultureInfo GetDeviceCultureIfSupported()
 		{
 			var culture = CultureInfo.CurrentUICulture;
-			var info = new SmartCultureInfo(culture.TwoLetterISOLanguageName, culture.EnglishName);
+			var info = new SmartCultureInfo(culture.TwoLetterISOLanguageName);
 			return Load(info) != null ? info : null;
 		}
 
@@ -60,7 +58,6 @@ namespace SmartLocalization
 					texts[line.Substring(0, i).Trim()] = line.Substring(i + 1).TrimEnd('\r');
 				}
 			}
-			CurrentlyLoadedCulture = culture;
 		}
 
 		static TextAsset Load(SmartCultureInfo culture)
@@ -72,12 +69,10 @@ namespace SmartLocalization
 	public class SmartCultureInfo
 	{
 		public string languageCode;
-		public string englishName;
 
-		public SmartCultureInfo(string languageCode, string englishName)
+		public SmartCultureInfo(string languageCode)
 		{
 			this.languageCode = languageCode;
-			this.englishName = englishName;
 		}
 	}
 }

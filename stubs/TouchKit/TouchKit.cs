@@ -12,7 +12,6 @@ public class TouchKit : MonoBehaviour
 		get {
 			if (_instance == null) {
 				var go = new GameObject("TouchKit");
-				go.hideFlags = HideFlags.HideInHierarchy;
 				DontDestroyOnLoad(go);
 				_instance = go.AddComponent<TouchKit>();
 			}

@@ -107,7 +107,7 @@ public class UM_GameServiceManager : MonoBehaviour
 	{
 		UM_Leaderboard board;
 		if (!leaderboards.TryGetValue(leaderboardId, out board)) {
-			leaderboards[leaderboardId] = board = new UM_Leaderboard(leaderboardId);
+			leaderboards[leaderboardId] = board = new UM_Leaderboard();
 		}
 		return board;
 	}
@@ -166,14 +166,8 @@ public class UM_LeaderboardResult
 // One leaderboard holding the local player's best submitted score.
 public class UM_Leaderboard
 {
-	public string Id { get; private set; }
 	public bool CurrentPlayerScoreLoaded { get; private set; }
 	long best;
-
-	public UM_Leaderboard(string id)
-	{
-		Id = id;
-	}
 
 	public bool IsValid { get { return true; } }
 

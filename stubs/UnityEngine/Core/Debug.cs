@@ -8,7 +8,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Write(message, "", LogType.Log); }
-		public static void LogWarning(object message) { Write(message, "", LogType.Warning); }
 		public static void LogError(object message) { Write(message, "", LogType.Error); }
 		public static void LogException(Exception exception) { Write(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }

@@ -3,9 +3,9 @@
 // Host API (static class UnityEngine.Engine):
 //   Frame(float seconds)        runs one frame: clocks advance (deltaTime = seconds * timeScale; unscaled clocks and
 //                               realtimeSinceStartup by seconds; frameCount + 1), pending Starts, FixedUpdate steps
-//                               (Time.fixedDeltaTime of scaled time each, as many as fit) with WaitForFixedUpdate,
-//                               Update, coroutines, Invoke timers, LateUpdate, WaitForEndOfFrame, due destroys, scene
-//                               loads; then Input's per-frame state moves on (see below).
+//                               (Time.fixedDeltaTime of scaled time each, as many as fit), Update, coroutines, Invoke
+//                               timers, LateUpdate, WaitForEndOfFrame, destroys, scene loads; then Input's per-frame
+//                               state moves on (see below).
 //   AddScene(name, build)       registers a scene builder; its index in order of adding is Application.loadedLevel.
 //                               Application.LoadLevel(name) destroys every object but DontDestroyOnLoad ones, sets
 //                               loadedLevelName and runs the builder: at once when called outside a frame, at the end
@@ -16,8 +16,8 @@
 //   PressKey(KeyCode)           holds a key: GetKey true until released, GetKeyDown (and anyKeyDown) true until the end
 //                               of the next frame. ReleaseKey(KeyCode): GetKeyUp true until the end of the next frame.
 //   SetInputString(string)      Input.inputString until the end of the next frame.
-//   SetTouches(params Touch[])  Input.touches from now on; after each frame Began/Moved touches become Stationary with
-//                               zero deltaPosition and Ended/Canceled ones are dropped.
+//   SetTouches(params Touch[])  Input.touches from now on; after each frame Began/Moved touches become Stationary and
+//                               Ended/Canceled ones are dropped.
 // Exceptions thrown by messages, coroutines and Invoke are caught and logged with Debug.LogException, as Unity does.
 using System;
 using System.Collections;
@@ -29,10 +29,10 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		internal class Invocation { public MonoBehaviour owner; public string method; public float at, rate; }
+		internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
+		internal static readonly List<Object> destroys = new List<Object>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
@@ -61,23 +61,21 @@ namespace UnityEngine
 				Time.inFixed = true;
 				Each("FixedUpdate", c => c.started_, null);
 				Time.inFixed = false;
-				Resume(2);
 			}
 			Each("Update", c => c.started_, null);
 			Resume(0);
 			foreach (var i in invokes.Where(i => i.at <= Time.time).ToList())
 			{
-				if (!invokes.Contains(i)) continue;
-				if (i.rate > 0f) i.at += i.rate; else invokes.Remove(i);
+				if (!invokes.Remove(i)) continue;
 				if (!Send(i.owner, i.method)) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 			}
 			Each("LateUpdate", c => c.started_, null);
 			drawing = true;
 			Resume(1);
 			drawing = false;
-			var due = destroys.FindAll(d => d.at <= Time.time);
-			destroys.RemoveAll(d => d.at <= Time.time);
-			foreach (var d in due) Object.DestroyImmediate(d.obj);
+			var due = destroys.ToArray();
+			destroys.Clear();
+			foreach (var d in due) Object.DestroyImmediate(d);
 			if (pendingLoad != null) { var s = pendingLoad; pendingLoad = null; Load(s); }
 			foreach (var op in loads.Where(o => o.frame < Time.frameCount).ToList()) { loads.Remove(op); Load(op.scene); op.isDone = true; }
 			inFrame = false;
@@ -178,14 +176,14 @@ namespace UnityEngine
 				var p = m.GetParameters();
 				if (p.Length == 1 && value != null && !p[0].ParameterType.IsInstanceOfType(value) && value is IConvertible)
 					value = Convert.ChangeType(value, p[0].ParameterType);
-				if (m.Invoke(c, p.Length == 0 ? null : new[] { value }) is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, null);
+				if (m.Invoke(c, p.Length == 0 ? null : new[] { value }) is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e);
 			}
 			catch (TargetInvocationException x) { Debug.LogException(x.InnerException); }
 			catch (Exception x) { Debug.LogException(x); }
 			return true;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
@@ -193,7 +191,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = owner, routine = routine, method = method };
+			var c = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(c);
 			Step(c);
 			return c;
@@ -213,12 +211,12 @@ namespace UnityEngine
 			}
 			var y = c.routine.Current;
 			c.frame = Time.frameCount;
-			if (y is IEnumerator e) y = StartCoroutine(c.owner, e, null);
+			if (y is IEnumerator e) y = StartCoroutine(c.owner, e);
 			if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
 			c.wait = y;
 		}
 
-		// Phase 0: after Update; 1: end of frame; 2: after a fixed step.
+		// Phase 0: after Update; 1: end of frame.
 		static void Resume(int phase)
 		{
 			foreach (var c in coroutines.Where(c => Ready(c, phase)).ToList())
@@ -228,7 +226,6 @@ namespace UnityEngine
 		static bool Ready(Coroutine c, int phase)
 		{
 			if (c.wait is WaitForEndOfFrame) return phase == 1;
-			if (c.wait is WaitForFixedUpdate) return phase == 2;
 			if (phase != 0 || c.frame >= Time.frameCount) return false;
 			if (c.wait is WaitForSeconds) return Time.time >= c.until;
 			if (c.wait is Coroutine k) return k.done;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Object (name, null-on-destroy, Instantiate, Destroy, Find) and HideFlags.
+// Stand-in for the Unity engine: Object (name, null-on-destroy, Instantiate, Destroy, Find).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,15 +7,11 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 #pragma warning disable 660, 661
 	public class Object
 	{
 		internal bool destroyed_;
 		string _name = "";
-		public HideFlags hideFlags;
 
 		public string name
 		{
@@ -30,10 +26,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			if (original is GameObject || original is Component) return Clone(original, null, default(Quaternion));
-			var o = (Object)((Object)original).MemberwiseClone();
-			o.name = original.name + "(Clone)";
-			return (T)o;
+			return Clone(original, null, default(Quaternion));
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
@@ -115,9 +108,9 @@ namespace UnityEngine
 			return v;
 		}
 
-		public static void Destroy(Object obj, float t = 0f)
+		public static void Destroy(Object obj)
 		{
-			if (obj) Engine.destroys.Add((obj, Time.time + t));
+			if (obj) Engine.destroys.Add(obj);
 		}
 
 		public static void DestroyImmediate(Object obj)
@@ -135,7 +128,6 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
 
 		public static Object[] FindObjectsOfType(Type type)
 		{

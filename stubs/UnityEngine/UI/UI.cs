@@ -42,8 +42,6 @@ namespace UnityEngine.UI
 
 	public class Selectable : UIBehaviour
 	{
-		public bool interactable = true;
-
 		public virtual void OnPointerDown(PointerEventData eventData) { }
 		public virtual void OnPointerUp(PointerEventData eventData) { }
 	}
@@ -60,7 +58,7 @@ namespace UnityEngine.UI
 
 		void Press()
 		{
-			if (isActiveAndEnabled && interactable) onClick.Invoke();
+			if (isActiveAndEnabled) onClick.Invoke();
 		}
 	}
 
