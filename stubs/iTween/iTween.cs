@@ -10,12 +10,11 @@ public class iTween : MonoBehaviour
 
 	string type;
 	Hashtable args;
-	float time, delay, runningTime;
+	float time, runningTime;
 	bool started, unscaled;
 	EaseType easeType;
 	object from, to;
 	AudioSource audioSource;
-	bool isLocal;
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -55,25 +54,17 @@ public class iTween : MonoBehaviour
 		tween.type = type;
 		tween.args = args;
 		tween.time = args.Contains("time") ? Convert.ToSingle(args["time"]) : 1f;
-		tween.delay = args.Contains("delay") ? Convert.ToSingle(args["delay"]) : 0f;
 		tween.unscaled = args.Contains("ignoretimescale") && (bool)args["ignoretimescale"];
 		tween.easeType = args.Contains("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
-		tween.isLocal = args.Contains("islocal") && (bool)args["islocal"];
 	}
 
 	void Update()
 	{
-		float dt = unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
-		if (delay > 0f) {
-			delay -= dt;
-			return;
-		}
 		if (!started) {
 			started = true;
 			Begin();
-			Call("onstart", args["onstartparams"]);
 		} else {
-			runningTime += dt;
+			runningTime += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
 		}
 		float t = time > 0f ? Mathf.Clamp01(runningTime / time) : 1f;
 		Apply(easeType == EaseType.OutQuart ? 1f - (float)Math.Pow(1f - t, 4) : t);
@@ -89,10 +80,10 @@ public class iTween : MonoBehaviour
 			from = args["from"];
 			to = args["to"];
 		} else if (type == "move") {
-			from = isLocal ? transform.localPosition : transform.position;
+			from = transform.position;
 			to = args["position"];
 		} else {
-			audioSource = args.Contains("audiosource") ? (AudioSource)args["audiosource"] : GetComponent<AudioSource>();
+			audioSource = (AudioSource)args["audiosource"];
 			from = audioSource.volume;
 			to = args["volume"];
 		}
@@ -100,21 +91,14 @@ public class iTween : MonoBehaviour
 
 	void Apply(float p)
 	{
-		object value;
-		if (from is Vector3 || to is Vector3) {
-			Vector3 a = (Vector3)from, b = (Vector3)to;
-			value = a + (b - a) * p;
-		} else if (from is Color || to is Color) {
-			Color a = (Color)from, b = (Color)to;
-			value = new Color(a.r + (b.r - a.r) * p, a.g + (b.g - a.g) * p, a.b + (b.b - a.b) * p, a.a + (b.a - a.a) * p);
-		} else {
-			float a = Convert.ToSingle(from), b = Convert.ToSingle(to);
-			value = a + (b - a) * p;
-		}
 		if (type == "move") {
-			if (isLocal) transform.localPosition = (Vector3)value; else transform.position = (Vector3)value;
-		} else if (type == "audio") {
-			audioSource.volume = (float)value;
+			Vector3 a = (Vector3)from, b = (Vector3)to;
+			transform.position = a + (b - a) * p;
+			return;
+		}
+		float x = Convert.ToSingle(from), y = Convert.ToSingle(to), value = x + (y - x) * p;
+		if (type == "audio") {
+			audioSource.volume = value;
 		} else {
 			Call("onupdate", value);
 		}
