@@ -101,9 +101,6 @@ static class Program
 
 	static void BuildBorn ()
 	{
-		// Made first, so the scene's unload disables it while the player it listens to still lives.
-		var level = Make ("Level", "Untagged", 0, 0, false);
-
 		var analytics = Make ("GAv3", "Untagged", 0, 0, false);
 		analytics.AddComponent<GoogleAnalyticsV3> ();
 		analytics.SetActive (true);
@@ -173,6 +170,7 @@ static class Program
 		killer.AddComponent<SuperKiller> ();
 		killer.SetActive (true);
 
+		var level = Make ("Level", "Untagged", 0, 0, false);
 		var saver = level.AddComponent<ProgressSaver> ();
 		saver.characters = new GameObject[] { player };
 		saver.souls = new List<SoulActor> { soulActor };

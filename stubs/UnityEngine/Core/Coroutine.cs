@@ -28,6 +28,5 @@ namespace UnityEngine
 		internal string scene;
 		internal int frame;
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 }
