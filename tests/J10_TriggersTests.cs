@@ -57,7 +57,7 @@ public class J10_TriggersTests : EngineTest
 	}
 
 	[Fact]
-	public void J10_AnimationAndiTweenTriggersRunOnContact ()
+	public void AnimationAndiTweenTriggersRunOnContact ()
 	{
 		var animated = Make ("Animated", g => Add<Animator> (g));
 		var hidden = Make ("Hidden");
@@ -87,7 +87,7 @@ public class J10_TriggersTests : EngineTest
 	}
 
 	[Fact]
-	public void J10_ObjectsAppearingFlipsOneAtATimeAtRandomDelaysInUnscaledTime ()
+	public void ObjectsAppearingFlipsOneAtATimeAtRandomDelaysInUnscaledTime ()
 	{
 		var objects = Enumerable.Range (0, 4).Select (i => Make ("O" + i)).ToList ();
 		var appearing = Make ("Appearing", g => Add<ObjectsAppearing> (g, a => {
@@ -122,7 +122,7 @@ public class J10_TriggersTests : EngineTest
 	}
 
 	[Fact]
-	public void J10_ParamActivatorSavesItsFlagAndTheGetterReadsItAtStart ()
+	public void ParamActivatorSavesItsFlagAndTheGetterReadsItAtStart ()
 	{
 		for (int run = 0; run < 2; run++) {
 			Engine.Reset ();
@@ -142,7 +142,7 @@ public class J10_TriggersTests : EngineTest
 	}
 
 	[Fact]
-	public void J10_ObjectTimeDeactivatorDeadlineSurvivesARestart ()
+	public void ObjectTimeDeactivatorDeadlineSurvivesARestart ()
 	{
 		System.Func<GameObject> build = () => Make ("Offer", g => Add<ObjectTimeDeactivator> (g, d => {
 			d.deactivateTimeKey = "offer";
@@ -162,7 +162,7 @@ public class J10_TriggersTests : EngineTest
 	}
 
 	[Fact]
-	public void J10_ActivatorSequenceAndDialogFollowTheirCalls ()
+	public void ActivatorSequenceAndDialogFollowTheirCalls ()
 	{
 		var log = new List<string> ();
 		GameObject on = Make ("On"), off = Make ("Off");

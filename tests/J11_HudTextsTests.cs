@@ -36,7 +36,7 @@ public class J11_HudTextsTests : EngineTest
 	}
 
 	[Fact]
-	public void J11_NumberAnimatorCountsInUnscaledTimeFromWhatTextUtilsWrote ()
+	public void NumberAnimatorCountsInUnscaledTimeFromWhatTextUtilsWrote ()
 	{
 		var progress = Level ();
 		Time.timeScale = 0;
@@ -58,7 +58,7 @@ public class J11_HudTextsTests : EngineTest
 	}
 
 	[Fact]
-	public void J11_TimersCountUpAndDownToOnTimerEndOnce ()
+	public void TimersCountUpAndDownToOnTimerEndOnce ()
 	{
 		int ends = 0;
 		var up = Add<TextTimer> (Make ("Up"), t => t.text = Add<Text> (t.gameObject));
@@ -83,7 +83,7 @@ public class J11_HudTextsTests : EngineTest
 	}
 
 	[Fact]
-	public void J11_SceneNameShowsTheLoadedScene ()
+	public void SceneNameShowsTheLoadedScene ()
 	{
 		Text text = null;
 		Engine.AddScene ("Cave 3", () => text = Make ("Name", g => Add<TextSceneName> (Add<Text> (g).gameObject)).GetComponent<Text> ());
@@ -100,7 +100,7 @@ public class J11_HudTextsTests : EngineTest
 	}
 
 	[Fact]
-	public void J11_SubtitlesShowEachLineForItsTimeThenClearAndLowerThePanel ()
+	public void SubtitlesShowEachLineForItsTimeThenClearAndLowerThePanel ()
 	{
 		int done = 0;
 		var panel = Make ("Panel", g => Add<SubtitlesObjectUpper> (g, u => {

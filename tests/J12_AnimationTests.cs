@@ -29,7 +29,7 @@ public class J12_AnimationTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_PlayWithTimeScaleLeavesTheClipToTheEngine ()
+	public void PlayWithTimeScaleLeavesTheClipToTheEngine ()
 	{
 		int done = 0;
 		var animation = Clip ();
@@ -43,7 +43,7 @@ public class J12_AnimationTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_StateBehavioursSetARandomParamAndTrigger ()
+	public void StateBehavioursSetARandomParamAndTrigger ()
 	{
 		var animator = Add<Animator> (Make ("Anim"));
 		var setter = ScriptableObject.CreateInstance<AnimatorRandomParamSetter> ();
@@ -64,7 +64,7 @@ public class J12_AnimationTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_UnscaledParticlesSimulateOnlyWhileTimeIsAlmostStopped ()
+	public void UnscaledParticlesSimulateOnlyWhileTimeIsAlmostStopped ()
 	{
 		var particles = Make ("Sparks", g => Add<UnscaledTimeParticleSystem> (g)).GetComponent<ParticleSystem> ();
 		Time.timeScale = 0.01f;
@@ -76,7 +76,7 @@ public class J12_AnimationTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_NonDrawingGraphicBuildsAnEmptyMeshAndIsAGraphic ()
+	public void NonDrawingGraphicBuildsAnEmptyMeshAndIsAGraphic ()
 	{
 		var graphic = Add<NonDrawingGraphic> (Make ("Hit area", g => g.AddComponent<RectTransform> ()));
 		var mesh = new VertexHelper ();

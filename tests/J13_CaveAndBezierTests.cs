@@ -86,7 +86,7 @@ public class J13_CaveAndBezierTests : EngineTest
 	}
 
 	[Fact]
-	public void J13_CurvePassesThroughItsPointsAndHeightsStayInRange ()
+	public void CurvePassesThroughItsPointsAndHeightsStayInRange ()
 	{
 		var gen = Cave (0);
 		Assert.Equal (0, Find (gen.transform, "Killers Dummy").childCount);
@@ -110,7 +110,7 @@ public class J13_CaveAndBezierTests : EngineTest
 	}
 
 	[Fact]
-	public void J13_KillersTakeEverySlotOnTheWalls ()
+	public void KillersTakeEverySlotOnTheWalls ()
 	{
 		var gen = Cave (1);
 		Curve center = gen.GetComponents<Curve> ().Single (c => c.GetType () == typeof(Curve));
@@ -165,7 +165,7 @@ public class J13_CaveAndBezierTests : EngineTest
 	}
 
 	[Fact]
-	public void J14_HandlesAreKeptAcrossEnablesUntilDefaultMagnet ()
+	public void HandlesAreKeptAcrossEnablesUntilDefaultMagnet ()
 	{
 		var a = Bezier (out BezierCurve b);
 		Transform start = Find (a.transform, "StartMagnet"), end = Find (a.transform, "EndMagnet");

@@ -35,7 +35,7 @@ public class J15_WalletTests : EngineTest
 	}
 
 	[Fact]
-	public void J15_LevelCoinsAndRewardsPayOnceAndAnimatedTextFollows ()
+	public void LevelCoinsAndRewardsPayOnceAndAnimatedTextFollows ()
 	{
 		var text = Make ("Coins", g => { Add<TextCoinsShower> (g); Add<TextNumberAnimator> (g); }).GetComponent<Text> ();
 		var player = Make ("Player", p => { Add<CollisionDetector> (p); Add<DiedEvent> (p, d => d.enabled = false); Add<SoulCatcher> (p); });

@@ -58,7 +58,7 @@ public class J16_BoostShopTests : EngineTest
 	}
 
 	[Fact]
-	public void J16_PriceDoublesCountStaysInBoundsAndCoinsMustSuffice ()
+	public void PriceDoublesCountStaysInBoundsAndCoinsMustSuffice ()
 	{
 		Wallet.AddCoins (300 - Wallet.Coins);
 		var boost = Boost<SpeedUpBoost> (Add<MenuDataTransfer> (Make ("Transfer")));

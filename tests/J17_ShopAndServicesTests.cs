@@ -65,7 +65,7 @@ public class J17_ShopAndServicesTests : EngineTest
 	}
 
 	[Fact]
-	public void J17_ChaptersStayLockedUntilTheirOwnConfirm ()
+	public void ChaptersStayLockedUntilTheirOwnConfirm ()
 	{
 		SetCoins (150);
 		var dear = Chapter ("chapter3", 300, out int[] d);
@@ -117,7 +117,7 @@ public class J17_ShopAndServicesTests : EngineTest
 	}
 
 	[Fact]
-	public void J18_AResultForAnotherItemIsIgnored ()
+	public void AResultForAnotherItemIsIgnored ()
 	{
 		SetCoins (0);
 		var small = Pack (Purchase.Item.coins_small_pack, out int[] s);
@@ -159,7 +159,7 @@ public class J17_ShopAndServicesTests : EngineTest
 	}
 
 	[Fact]
-	public void J19_AdColonyStandsInAndFailuresFireTheirEvents ()
+	public void AdColonyStandsInAndFailuresFireTheirEvents ()
 	{
 		SetCoins (0);
 		var ads = Ads (out int[] n);

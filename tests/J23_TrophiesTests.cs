@@ -19,11 +19,9 @@ public class J23_TrophiesTests : MapTest
 		return go.GetComponent<C> ();
 	}
 
-	[Fact]
-	public void J23_TrophyShowerRevealsThePlayedLevelsTrophiesOneByOne ()
+	static GameObject Prefab ()
 	{
-		Save ("Born", Born ());
-		var prefab = Make ("Trophy", go => {
+		return Make ("Trophy", go => {
 			Add<RectTransform> (go);
 			Add<TrophyVisualizer> (go, v => {
 				v.startWin = "win";
@@ -33,9 +31,15 @@ public class J23_TrophiesTests : MapTest
 				v.souls = Icon<Animator> ("Souls", go);
 			});
 		});
+	}
+
+	[Fact]
+	public void J23_TrophyShowerRevealsThePlayedLevelsTrophiesOneByOne ()
+	{
+		Save ("Born", Born ());
 		var group = Make ("Trophies", go => Add<TrophyGroupVisualizer> (go, g => {
 			g.sceneName = "Born";
-			g.trophyVisualizer = prefab;
+			g.trophyVisualizer = Prefab ();
 			g.showFirstDelay = g.showNextDelay = 0.5f;
 			g.sendAnalytics = true;
 		}));
@@ -98,7 +102,7 @@ public class J23_TrophiesTests : MapTest
 	}
 
 	[Fact]
-	public void LevelMenuIconsTextsAndAmountsShowCaughtTrophies ()
+	public void LevelMenuIconsGroupTextsAndAmountsShowCaughtTrophies ()
 	{
 		Save ("Born", Born ());
 		var label = Ui<Text> ("Level");
@@ -119,6 +123,8 @@ public class J23_TrophiesTests : MapTest
 		}
 		Assert.Equal ("True:1 True:1 True:0.2 ", alphas);
 		Assert.Equal ("Born", play.sceneName);
+		var auto = Make ("Auto", go => Add<TrophyGroupVisualizerAuto> (go, g => { g.levelName = label; g.changeSceneTrigger = Ui<SceneChangeTrigger> ("Replay"); g.trophyVisualizer = Prefab (); })).GetComponent<TrophyGroupVisualizerAuto> ();
+		Assert.Equal ("Born 3", auto.changeSceneTrigger.sceneName + " " + auto.GetComponentsInChildren<TrophyVisualizer> ().Length);
 
 		Func<T, string> text = type => Make ("Text", go => Add<TrophyText> (go, t => { t.sceneName = "Born"; t.type = type; })).GetComponent<Text> ().text;
 		Assert.Equal ("45 / 60|0|2 / 3", text (T.Time) + "|" + text (T.DontDie) + "|" + text (T.Souls));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -86,5 +87,27 @@ public class J26_AppStartTests : EngineTest
 		Assert.Equal (new[] { "Start greatings 0", "Screen monologue 0", "Monologue moon", "Monologue gramophone", "Monologue flower pot", "Screen monologue 1" }, triggers);
 		Engine.Reset ();
 		Assert.Equal (new[] { "Start greatings 1" }, tv ().GetComponent<Animator> ().triggers);
+	}
+
+	[Fact]
+	public void AutoLanguageSelectorTakesTheDeviceLanguageOnlyWhenShipped ()
+	{
+		int errors = 0;
+		Application.LogCallback log = (text, stack, type) => errors += type == LogType.Log ? 0 : 1;
+		Application.logMessageReceived += log;
+		var ui = CultureInfo.CurrentUICulture;
+		Func<string, string> select = name => {
+			CultureInfo.CurrentUICulture = new CultureInfo (name);
+			Made<AutoLanguageSelector> (null);
+			return LanguageManager.Instance.CurrentlyLoadedCulture.englishName;
+		};
+		try {
+			Assert.Equal ("English", select ("de-DE"));
+			Assert.Equal ("English (United Kingdom)", select ("en-GB"));
+		} finally {
+			CultureInfo.CurrentUICulture = ui;
+			Application.logMessageReceived -= log;
+		}
+		Assert.Equal (0, errors);
 	}
 }

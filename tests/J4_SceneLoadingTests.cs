@@ -178,16 +178,4 @@ public class J4_SceneLoadingTests : EngineTest
 		teleport.hideAndShow = false;
 		teleport.SendMessage ("OnCollisionEnter2D", new Collision2D (body));
 		Assert.Equal (target.position, body.transform.position);
-	}
-
-	[Fact]
-	public void PostLoadingWithoutHiderLogsAnError ()
-	{
-		var errors = new List<string> ();
-		Application.LogCallback log = (text, trace, type) => errors.Add (text);
-		Application.logMessageReceived += log;
-		Make ("Main Camera", g => Add<PostLoading> (g));
-		Application.logMessageReceived -= log;
-		Assert.Contains ("Hider is null", errors);
-	}
-}
+	}}

@@ -44,7 +44,7 @@ public class J6_SkillsTests : EngineTest
 	}
 
 	[Fact]
-	public void J6_ShieldChargesDoNotStackAndLevelsSetTheDuration ()
+	public void ShieldChargesDoNotStackAndLevelsSetTheDuration ()
 	{
 		int last = 0;
 		var shield = Skill<SkillShield> (2, s => s.onDeactivateLast.AddListener (() => last++));
@@ -67,7 +67,7 @@ public class J6_SkillsTests : EngineTest
 	}
 
 	[Fact]
-	public void J6_SpeedUpScalesThePlayerEngineAndPutsItBack ()
+	public void SpeedUpScalesThePlayerEngineAndPutsItBack ()
 	{
 		PlayerPrefs.SetInt ("SPEEDUP_LEVEL", 2);
 		var speedUp = Skill<SkillSpeedUp> (1, s => { s.engine = engine; s.scaleX = 2; s.scaleY = 3; });
@@ -81,7 +81,7 @@ public class J6_SkillsTests : EngineTest
 	}
 
 	[Fact]
-	public void J6_BuyNextLevelPaysSavesAndStopsAtTheLastLevel ()
+	public void BuyNextLevelPaysSavesAndStopsAtTheLastLevel ()
 	{
 		var slow = Skill<SkillSlowmotion> (0);
 		int max = 0;
@@ -105,7 +105,7 @@ public class J6_SkillsTests : EngineTest
 	}
 
 	[Fact]
-	public void J6_ActivatorsMakeSkillsAvailableWithTutorialCharges ()
+	public void ActivatorsMakeSkillsAvailableWithTutorialCharges ()
 	{
 		Add<TimeUtils> (Make ("TimeUtils"));
 		var slow = Add<SkillSlowmotion> (Make ("Slow", g => Add<Text> (g)), s => s.counter = s.GetComponent<Text> ());

@@ -27,7 +27,7 @@ public class J7_MovementTests : EngineTest
 	}
 
 	[Fact]
-	public void J7_Stop_lock_power_disabler_and_speed_up_act_on_the_engine ()
+	public void Stop_lock_and_power_disabler_act_on_the_engine ()
 	{
 		var engine = Player ();
 		var body = engine.GetComponent<Rigidbody2D> ();
@@ -47,18 +47,10 @@ public class J7_MovementTests : EngineTest
 		Assert.True (body.velocity.y < 0.01f && body.velocity.x > 9);
 		zone.SendMessage ("OnTriggerExit2D", engine.GetComponent<Collider2D> ());
 		Assert.True (engine.verticalPowerEnable && engine.speed == 5);
-
-		var skill = Make ("SpeedUp", g => Add<SkillSpeedUp> (g, s => { s.engine = engine; s.forceActive = true; })).GetComponent<SkillSpeedUp> ();
-		skill.Count = 1;
-		skill.Activate ();
-		Run (1);
-		Assert.Equal (7.5f, engine.speed, 3);
-		Run (4);
-		Assert.Equal (5f, engine.speed, 3);
 	}
 
 	[Fact]
-	public void J7_CharacterBalancer_turns_the_body_back_only_without_contact ()
+	public void CharacterBalancer_turns_the_body_back_only_without_contact ()
 	{
 		var go = Make ("Body", g => { g.transform.rotation = Quaternion.Euler (0, 0, 30); Add<CharacterBalancer> (g); });
 		var body = go.GetComponent<Rigidbody2D> ();
@@ -77,7 +69,7 @@ public class J7_MovementTests : EngineTest
 	}
 
 	[Fact]
-	public void J7_Gravity_multiplier_lean_and_collider_disabler ()
+	public void Gravity_multiplier_lean_and_collider_disabler ()
 	{
 		var world = Make ("World", g => Add<GravityUtils> (g)).GetComponent<GravityUtils> ();
 		var go = Make ("Body", g => {

@@ -35,7 +35,7 @@ public class J8_CamerasTests : EngineTest
 	}
 
 	[Fact]
-	public void J8_EvilCamera2DFollow_through_ProCamera2D_off_its_parent ()
+	public void EvilCamera2DFollow_through_ProCamera2D_off_its_parent ()
 	{
 		var target = Make ("Player").transform;
 		var rig = Make ("Rig");
@@ -52,7 +52,7 @@ public class J8_CamerasTests : EngineTest
 	}
 
 	[Fact]
-	public void J8_CameraPosition_eases_the_camera_and_turns_the_others_off ()
+	public void CameraPosition_eases_the_camera_and_turns_the_others_off ()
 	{
 		var camera = MainCamera ();
 		var shown = Make ("Shown", g => Add<Animator> (g));
@@ -71,7 +71,7 @@ public class J8_CamerasTests : EngineTest
 	}
 
 	[Fact]
-	public void J8_CameraLookSmartTarget_leads_the_follow_target_with_the_velocity ()
+	public void CameraLookSmartTarget_leads_the_follow_target_with_the_velocity ()
 	{
 		var player = Make ("Player", g => {
 			var input = Add<CustomInput> (g, c => c.maxSpeed = 10);
@@ -90,7 +90,7 @@ public class J8_CamerasTests : EngineTest
 	}
 
 	[Fact]
-	public void J8_Parallax_moves_layers_by_the_camera_travel_and_size ()
+	public void Parallax_moves_layers_by_the_camera_travel_and_size ()
 	{
 		var camera = MainCamera (g => Add<ParallaxCamera> (g, p => p.heightScale = 0));
 		var slow = Make ("Far", g => { g.transform.position = new Vector3 (0, 0, 5); Add<Parallax> (g, p => p.offset = 2); });
@@ -107,7 +107,7 @@ public class J8_CamerasTests : EngineTest
 	}
 
 	[Fact]
-	public void J8_PositionAttacher_ClearParent_and_MoveCamera ()
+	public void PositionAttacher_ClearParent_and_MoveCamera ()
 	{
 		var target = Make ("Target");
 		var late = Make ("Late", g => Add<PositionAttacher> (g, a => { a.target = target.transform; a.globalOffset = Vector3.up; }));

@@ -35,7 +35,7 @@ public class J9_ControlsTests : EngineTest
 	}
 
 	[Fact]
-	public void J9_Key_events_reach_a_TouchKitButton_and_button_clicks ()
+	public void Key_events_reach_a_TouchKitButton_and_button_clicks ()
 	{
 		string log = "";
 		var go = Make ("Touch", g => {
@@ -67,7 +67,7 @@ public class J9_ControlsTests : EngineTest
 	}
 
 	[Fact]
-	public void J9_Fullscreen_buttons_cover_each_half_once_sized ()
+	public void Fullscreen_buttons_cover_each_half_once_sized ()
 	{
 		string log = "";
 		var left = Make ("Left", g => {
@@ -90,7 +90,7 @@ public class J9_ControlsTests : EngineTest
 	}
 
 	[Fact]
-	public void J9_TouchKitMover_pans_to_its_border_unless_paused_and_goes_back ()
+	public void TouchKitMover_pans_to_its_border_unless_paused_and_goes_back ()
 	{
 		Make ("Main Camera", g => { g.tag = "MainCamera"; Add<Camera> (g); });
 		var border = Make ("Border", g => g.transform.position = new Vector3 (3, 0, 0));
