@@ -178,4 +178,5 @@ public class J4_SceneLoadingTests : EngineTest
 		teleport.hideAndShow = false;
 		teleport.SendMessage ("OnCollisionEnter2D", new Collision2D (body));
 		Assert.Equal (target.position, body.transform.position);
-	}}
+	}
+}
