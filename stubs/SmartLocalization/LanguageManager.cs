@@ -19,11 +19,13 @@ namespace SmartLocalization
 			get {
 				if (instance == null) {
 					instance = new LanguageManager();
-					instance.ChangeLanguage(new SmartCultureInfo("en"));
+					instance.ChangeLanguage(new SmartCultureInfo("en", "English"));
 				}
 				return instance;
 			}
 		}
+
+		public SmartCultureInfo CurrentlyLoadedCulture { get; private set; }
 
 		public string GetTextValue(string key)
 		{
@@ -40,7 +42,7 @@ namespace SmartLocalization
 		public SmartCultureInfo GetDeviceCultureIfSupported()
 		{
 			var culture = CultureInfo.CurrentUICulture;
-			var info = new SmartCultureInfo(culture.TwoLetterISOLanguageName);
+			var info = new SmartCultureInfo(culture.TwoLetterISOLanguageName, culture.EnglishName);
 			return Load(info) != null ? info : null;
 		}
 
@@ -58,6 +60,7 @@ namespace SmartLocalization
 					texts[line.Substring(0, i).Trim()] = line.Substring(i + 1).TrimEnd('\r');
 				}
 			}
+			CurrentlyLoadedCulture = culture;
 		}
 
 		static TextAsset Load(SmartCultureInfo culture)
@@ -69,10 +72,12 @@ namespace SmartLocalization
 	public class SmartCultureInfo
 	{
 		public string languageCode;
+		public string englishName;
 
-		public SmartCultureInfo(string languageCode)
+		public SmartCultureInfo(string languageCode, string englishName)
 		{
 			this.languageCode = languageCode;
+			this.englishName = englishName;
 		}
 	}
 }

@@ -21,8 +21,14 @@ namespace UnityEngine.UI
 		public virtual void SetMaterialDirty() { }
 		public virtual void SetVerticesDirty() { }
 
-		// Fills the mesh the graphic draws; the stand-in draws nothing, so the base leaves it empty.
-		protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
+		// Fills the mesh the graphic draws: as in Unity, a quad over its rect (the stand-in never draws it).
+		protected virtual void OnPopulateMesh(VertexHelper vh)
+		{
+			vh.Clear();
+			Vector2 size = transform is RectTransform rect ? rect.sizeDelta : Vector2.zero;
+			foreach (var corner in new[] { Vector2.zero, Vector2.up, Vector2.one, Vector2.right })
+				vh.AddVert(new Vector3((corner.x - 0.5f) * size.x, (corner.y - 0.5f) * size.y, 0), color, corner);
+		}
 	}
 
 	public abstract class MaskableGraphic : Graphic
