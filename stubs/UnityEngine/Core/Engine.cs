@@ -118,20 +118,23 @@ namespace UnityEngine
 		static void Load(string name)
 		{
 			if (!scenes.ContainsKey(name)) { Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings."); return; }
-			var unloaded = objects.Where(g => g.transform.parent == null && !g.keep).ToList();
-			// As a scene unloads, every object is disabled before any is destroyed.
-			foreach (var g in unloaded) if (g.activeInHierarchy) g.Activate(false);
-			foreach (var g in unloaded) g.Kill();
+			Unload(g => !g.keep);
 			Application.loadedLevelName = name;
 			Application.loadedLevel = sceneNames.IndexOf(name);
 			scenes[name]();
 		}
 
+		// As a scene unloads, every object is disabled before any is destroyed.
+		static void Unload(Func<GameObject, bool> which)
+		{
+			var roots = objects.Where(g => g.transform.parent == null && which(g)).ToList();
+			foreach (var g in roots) if (g.activeInHierarchy) g.Activate(false);
+			foreach (var g in roots) g.Kill();
+		}
+
 		public static void Reset()
 		{
-			var all = objects.Where(g => g.transform.parent == null).ToList();
-			foreach (var g in all) if (g.activeInHierarchy) g.Activate(false);
-			foreach (var g in all) g.Kill();
+			Unload(g => true);
 			objects.Clear(); destroys.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); sceneNames.Clear(); scenes.Clear();
 			pendingLoad = null;
 			inFrame = false;
