@@ -13,8 +13,6 @@ public class AdColonyAds : BaseAds
 		adKeys.Add(AdType.BONUS_COINS_DAILY_REWARD, "YOUR_ADCOLONY_ZONE_ID_BONUS_COINS_DAILY_REWARD");
 
 		AdColony.Configure(Application.version, APP_ADS_ID, IDs.ToArray());
-		// The handler reports to whatever callback was passed to the most recent Show.
-		AdColony.OnVideoFinished += OnVideoFinished;
 	}
 
 	public override bool Show (AdType adType, Callback callback)
@@ -22,6 +20,8 @@ public class AdColonyAds : BaseAds
 		base.Show(adType, callback);
 
 		bool success = false;
+		// Only a Show listens for its own video's end, until OnVideoFinished reports it.
+		AdColony.OnVideoFinished += OnVideoFinished;
 
 		try
 		{		
@@ -38,11 +38,18 @@ public class AdColonyAds : BaseAds
 			SuperAnalytics.AnalyticsLogError(gameObject, ANALYTICS_PREFIX + "Exception" + ":" + ex.Message  + ":" + ex.StackTrace);
 		}
 
+		if(!success)
+		{
+			AdColony.OnVideoFinished -= OnVideoFinished;
+		}
+
 		return success;
 	}
 
 	void OnVideoFinished (bool adShown)
 	{
+		AdColony.OnVideoFinished -= OnVideoFinished;
+
 		if(adShown)
 		{
 			SuperAnalytics.AnalyticsLogEvent(gameObject, "AdsResult", ANALYTICS_PREFIX + ID(adType) + ":finished", 0L);

@@ -146,16 +146,27 @@ public class J17_ShopAndServicesTests : EngineTest
 	}
 
 	[Fact]
-	public void J19_AWatchedAdPaysTheReward ()
+	public void J19_AWatchedAdPaysTheRewardOnceAfterItStarted ()
 	{
 		SetCoins (0);
 		var ads = Ads (out int[] n);
 		ads.Show ();
+		Assert.Equal (new[] { 1, 0, 0, 0 }, n);
+		Engine.Frame (0.02f);
 		Assert.Equal (new[] { 1, 0, 1, 0 }, n);
-		Assert.Equal (50, Wallet.Coins);
 		Text text = NewText ();
 		ads.SetReceivedCoinsText (text);
 		Assert.Equal ("You received 50 coins!", text.text);
+		// through AdColony, a video pays only the shower that showed it
+		var other = Ads (out int[] m);
+		Advertisement.noFill = true;
+		other.Show ();
+		Engine.Frame (0.02f);
+		ads.Show ();
+		Engine.Frame (0.02f);
+		Assert.Equal (new[] { 1, 0, 1, 0 }, m);
+		Assert.Equal (new[] { 2, 0, 2, 0 }, n);
+		Assert.Equal (150, Wallet.Coins);
 	}
 
 	[Fact]
@@ -165,10 +176,12 @@ public class J17_ShopAndServicesTests : EngineTest
 		var ads = Ads (out int[] n);
 		Advertisement.noFill = true;
 		ads.Show ();
+		Engine.Frame (0.02f);
 		Assert.Equal (new[] { 1, 0, 1, 0 }, n);
 		Advertisement.noFill = false;
 		Advertisement.result = ShowResult.Skipped;
 		ads.Show ();
+		Engine.Frame (0.02f);
 		Assert.Equal (new[] { 2, 0, 1, 1 }, n);
 		Advertisement.noFill = AdColony.noFill = true;
 		ads.Show ();

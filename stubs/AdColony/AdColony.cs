@@ -1,4 +1,4 @@
-// Stand-in for the AdColony SDK: a configured zone's video ad shows at once and reports through OnVideoFinished that it was watched to the end (none when a test sets noFill).
+// Stand-in for the AdColony SDK: a configured zone's video ad shows at once and reports on the next engine frame, through OnVideoFinished, that it was watched to the end (none when a test sets noFill).
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): once initialized an ad is ready and Show reports it at once as watched to the end, unless a test sets noFill or result.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): once initialized an ad is ready and Show reports it on the next engine frame as watched to the end, unless a test sets noFill or result.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -37,7 +37,8 @@ namespace UnityEngine.Advertisements
 		public static void Show(string zoneId, ShowOptions options)
 		{
 			Debug.Log("Advertisement: ad " + zoneId + " shown: " + result);
-			if (options != null && options.resultCallback != null) options.resultCallback(result);
+			var shown = result;
+			if (options != null && options.resultCallback != null) Engine.Later(() => options.resultCallback(shown));
 		}
 	}
 }

@@ -16,6 +16,8 @@
 //   PressKey(KeyCode)           holds a key: GetKey true until released, GetKeyDown (and anyKeyDown) true until the end
 //                               of the next frame. ReleaseKey(KeyCode): GetKeyUp true until the end of the next frame.
 //   SetInputString(string)      Input.inputString until the end of the next frame.
+//   Later(Action)               (stand-ins only) runs the action after Update in the next frame, as a vendor's result
+//                               that comes back while the host's frames go on.
 //   SetTouches(params Touch[])  Input.touches from now on; after each frame Began/Moved touches become Stationary and
 //                               Ended/Canceled ones are dropped.
 // Exceptions thrown by messages, coroutines and Invoke are caught and logged with Debug.LogException, as Unity does.
@@ -36,6 +38,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
+		static readonly List<(int frame, Action action)> later = new List<(int, Action)>();
 		static readonly List<string> sceneNames = new List<string>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
@@ -64,6 +67,11 @@ namespace UnityEngine
 			}
 			Each("Update", c => c.started_, null);
 			Resume(0);
+			foreach (var l in later.Where(l => l.frame < Time.frameCount).ToList())
+			{
+				later.Remove(l);
+				try { l.action(); } catch (Exception x) { Debug.LogException(x); }
+			}
 			foreach (var i in invokes.Where(i => i.at <= Time.time).ToList())
 			{
 				if (!invokes.Remove(i)) continue;
@@ -135,7 +143,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Unload(g => true);
-			objects.Clear(); destroys.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); sceneNames.Clear(); scenes.Clear();
+			objects.Clear(); destroys.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear(); later.Clear(); sceneNames.Clear(); scenes.Clear();
 			pendingLoad = null;
 			inFrame = false;
 			fixedTime = 0;
@@ -148,6 +156,7 @@ namespace UnityEngine
 			onReset?.Invoke();
 		}
 
+		internal static void Later(Action action) { later.Add((Time.frameCount, action)); }
 		public static void PressKey(KeyCode key) { if (Input.held.Add(key)) Input.down.Add(key); }
 		public static void ReleaseKey(KeyCode key) { if (Input.held.Remove(key)) Input.up.Add(key); }
 		public static void SetInputString(string text) { Input.inputString = text ?? ""; }
