@@ -9,14 +9,12 @@ public class DailyBonus : MonoBehaviour
 
     public void Refresh()
     {
-        // Only the day of the year is compared, so the same date a year apart counts as the same
-        // day.
-        if (GetLastNotificationDate().DayOfYear != DateTime.Now.DayOfYear)
+        if (GetLastNotificationDate().Date != DateTime.Today)
         {
             SetNotification();
         }
 
-        if (GetLastDate().DayOfYear != DateTime.Now.DayOfYear)
+        if (GetLastDate().Date != DateTime.Today)
         {
             OnActivate();
         }

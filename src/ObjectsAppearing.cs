@@ -46,8 +46,9 @@ public class ObjectsAppearing : MonoBehaviour
 			GenerateListOfChildren();
 		}
 
-		// Each object is first set to the opposite of isShow, so every later step visibly flips
-		// one.
+		// Each start begins from an empty queue. Each object is first set to the opposite of isShow,
+		// so every later step visibly flips one.
+		listObjects.Clear();
 		foreach (GameObject gameObject in objects) 
 		{
 			gameObject.SetActive(!isShow);

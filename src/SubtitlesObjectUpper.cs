@@ -31,7 +31,7 @@ public class SubtitlesObjectUpper : MonoBehaviour
 		startTop = -rectTransform.offsetMax.y;
 		startBottom = rectTransform.offsetMin.y;
 		
-		startAnchoredPosition = rectTransform.anchoredPosition;
+		startAnchoredPosition = anchoredPosition = rectTransform.anchoredPosition;
 	}
 
 	void OnEnable ()
@@ -48,7 +48,7 @@ public class SubtitlesObjectUpper : MonoBehaviour
 		// While any subtitles are shown the panel is raised by bottomOffset.
 		var targetAnchoredY = startAnchoredPosition.y + (active > 0 ? bottomOffset : 0);
 
-		// Only the y value is eased; anchoredPosition.x stays at 0 when it is written back.
+		// Only the y value is eased, from the start position; x keeps its start value when it is written back.
 		anchoredPosition.y = Mathf.Lerp (anchoredPosition.y, targetAnchoredY, t);
 
 		if (anchoredPosition.y != rectTransform.anchoredPosition.y) {

@@ -12,8 +12,7 @@ public class TextTimer : MonoBehaviour
 	bool onTimerEndInvoked;
 
 	/// <summary>
-	/// A negative start time means not started; note that a timer started at Time.time 0 also
-	/// counts as not started.
+	/// A negative start time means not started.
 	/// </summary>
 	float startTime = -1;
 
@@ -28,7 +27,7 @@ public class TextTimer : MonoBehaviour
 
 	void Update ()
 	{
-		if(startTime > 0){
+		if(startTime >= 0){
 			
 			if(revert){
 				// A countdown floored at 0: with timeFrom 30, at 12 s in it shows 18 and at 30 s

@@ -4,10 +4,10 @@ public class VerticalEnginePowerDisabler : AdvancedTrigger
 {
 	public float speedMultiplier = 1;
 	public float xSmoothMultiplier = 1;
+	float speed, xSmoothGoing, xSmoothStopping;
 	
 	/// <summary>
-	/// The multipliers are undone by division in OnExit, so a multiplier of zero makes that exit
-	/// divide by zero.
+	/// OnExit gives the engine back the values it had before OnEnter.
 	/// </summary>
 	protected override void OnEnter (GameObject gObject)
 	{
@@ -17,6 +17,9 @@ public class VerticalEnginePowerDisabler : AdvancedTrigger
 		
 		if (engine) {
 			engine.verticalPowerEnable = false;
+			speed = engine.speed;
+			xSmoothGoing = engine.xSmoothGoing;
+			xSmoothStopping = engine.xSmoothStopping;
 			
 			engine.speed *= speedMultiplier;
 			engine.xSmoothGoing *= xSmoothMultiplier;
@@ -33,9 +36,9 @@ public class VerticalEnginePowerDisabler : AdvancedTrigger
 		if (engine) {
 			engine.verticalPowerEnable = true;
 			
-			engine.speed /= speedMultiplier;
-			engine.xSmoothGoing /= xSmoothMultiplier;
-			engine.xSmoothStopping /= xSmoothMultiplier;
+			engine.speed = speed;
+			engine.xSmoothGoing = xSmoothGoing;
+			engine.xSmoothStopping = xSmoothStopping;
 		}
 	}
 }

@@ -119,6 +119,18 @@ public class J10_TriggersTests : EngineTest
 		}));
 		Engine.Frame (0.1f);
 		Assert.Equal (new[] { true, true, true, false }, objects.Select (o => o.activeSelf));
+
+		// with workJustWithFirstOne, each start shows one banner
+		var banners = Enumerable.Range (0, 3).Select (i => Make ("B" + i)).ToList ();
+		var first = Make ("First", g => Add<ObjectsAppearing> (g, a => {
+			a.objects = banners;
+			a.workJustWithFirstOne = true;
+			a.nextActivationDelay = 0;
+		})).GetComponent<ObjectsAppearing> ();
+		Run (1, 0.1f);
+		first.StartAppearing ();
+		Run (1, 0.1f);
+		Assert.Equal (1, banners.Count (o => o.activeSelf));
 	}
 
 	[Fact]

@@ -61,6 +61,8 @@ public class J11_HudTextsTests : EngineTest
 	public void TimersCountUpAndDownToOnTimerEndOnce ()
 	{
 		int ends = 0;
+		var first = Add<TextTimer> (Make ("First"), t => t.text = Add<Text> (t.gameObject));
+		first.StartTimer ();
 		var up = Add<TextTimer> (Make ("Up"), t => t.text = Add<Text> (t.gameObject));
 		var down = Add<TextTimer> (Make ("Down"), t => {
 			t.text = Add<Text> (t.gameObject);
@@ -74,6 +76,7 @@ public class J11_HudTextsTests : EngineTest
 		down.StartTimer ();
 		Run (75.5f, 0.5f);
 		Assert.Equal ("01:15", up.text.text);
+		Assert.Equal ("01:16", first.text.text);
 		Assert.Equal ("00:00", down.text.text);
 		Assert.Equal (1, ends);
 
@@ -106,6 +109,7 @@ public class J11_HudTextsTests : EngineTest
 		var panel = Make ("Panel", g => Add<SubtitlesObjectUpper> (g, u => {
 			u.bottomOffset = 100;
 			u.speed = 2;
+			u.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (50, 30);
 		})).GetComponent<RectTransform> ();
 		var subtitles = Make ("Subtitles", g => Add<Subtitles> (g, s => {
 			s.textField = Add<Text> (g);
@@ -115,12 +119,12 @@ public class J11_HudTextsTests : EngineTest
 
 		Run (0.5f, 0.5f);
 		Assert.Equal ("My new score", subtitles.textField.text);
-		Assert.Equal (100, panel.anchoredPosition.y);
+		Assert.Equal (new Vector2 (50, 130), panel.anchoredPosition);
 		Run (2.5f, 0.5f);
 		Assert.Equal ("Max level", subtitles.textField.text);
 		Run (2, 0.5f);
 		Assert.Equal ("", subtitles.textField.text);
 		Assert.Equal (1, done);
-		Assert.Equal (0, panel.anchoredPosition.y);
+		Assert.Equal (new Vector2 (50, 30), panel.anchoredPosition);
 	}
 }

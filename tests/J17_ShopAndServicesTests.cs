@@ -204,5 +204,10 @@ public class J17_ShopAndServicesTests : EngineTest
 		Assert.Equal (1, n [0]);
 		int seconds = Assert.Single (UM_NotificationController.Instance.scheduled).seconds;
 		Assert.InRange (seconds, (int)(DateTime.Today.AddDays (1) - DateTime.Now).TotalSeconds - 2, 86400);
+		// the same day of the year, a year earlier, is another day
+		PlayerPrefs.SetString ("DailyBonus_time_key", new DateTime (DateTime.Today.Year - 1, 1, 1).AddDays (DateTime.Today.DayOfYear - 1).ToString ());
+		bonus.Refresh ();
+		Assert.Equal (2, n [0]);
+		Assert.Equal (2, UM_NotificationController.Instance.scheduled.Count);
 	}
 }

@@ -47,6 +47,10 @@ public class J7_MovementTests : EngineTest
 		Assert.True (body.velocity.y < 0.01f && body.velocity.x > 9);
 		zone.SendMessage ("OnTriggerExit2D", engine.GetComponent<Collider2D> ());
 		Assert.True (engine.verticalPowerEnable && engine.speed == 5);
+		zone.GetComponent<VerticalEnginePowerDisabler> ().speedMultiplier = 0;
+		zone.SendMessage ("OnTriggerEnter2D", engine.GetComponent<Collider2D> ());
+		zone.SendMessage ("OnTriggerExit2D", engine.GetComponent<Collider2D> ());
+		Assert.Equal (5, engine.speed);
 	}
 
 	[Fact]
