@@ -65,6 +65,8 @@ public class KillersGenerator : MonoBehaviour {
 		Vector3 point = fromTop ?
 			top.Interp(lastLength / center.fullLength) :
 				bottom.Interp(lastLength / center.fullLength);
+		// The curve points are local to the generator, so its position is added as the terrain does.
+		point += transform.position;
 		
 		vertexes.AddLast(point);
 		

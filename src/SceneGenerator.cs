@@ -126,7 +126,7 @@ public class SceneGenerator : MonoBehaviour {
 		center.enabled = true;
         killersGenerator.enabled = true;
 
-		Vector3 firstPoint = bottom.First.Value;
+		Vector3 firstPoint = transform.position + bottom.GetFirstPoint();
 		// The start object is moved left by half its width, so its right edge meets the first
 		// bottom point.
 		firstPoint.x -= start.transform.localScale.x / 2f;

@@ -30,6 +30,8 @@ public class TerrainCurve : Curve
     public float xScaleK = 1f;
 
     float fullTerrainLength;
+    // The lead-in's step length, picked in InitFirstPoints and read again by GetFirstPoint.
+    float iterationLength;
 
     LinkedList<float> height = new LinkedList<float>();
     LinkedList<TerrainEntity> terrainsCreated = new LinkedList<TerrainEntity>();
@@ -106,7 +108,7 @@ public class TerrainCurve : Curve
     /// </summary>
     protected override void InitFirstPoints()
     {
-        var iterationLength = GenerateIterationLength();
+        iterationLength = GenerateIterationLength();
         var startPoint = GetFirstPoint();
 
         // Height 0 keeps these first points on the center line itself.
@@ -123,10 +125,9 @@ public class TerrainCurve : Curve
 
     public Vector3 GetFirstPoint()
     {
-        // Starts two generated iteration lengths behind the origin, so the pre-terrain points end
-        // near zero; the length is picked again here, so it may differ from the one used by
-        // InitFirstPoints.
-        return Vector3.zero - transform.right * GenerateIterationLength() * 2;
+        // Starts two lead-in iteration lengths behind the origin, so the pre-terrain points end at
+        // zero; the length is the one InitFirstPoints picked and steps by.
+        return Vector3.zero - transform.right * iterationLength * 2;
     }
 
     void OnGrowth(Vector3 point, Vector3 dir, float length)
@@ -277,6 +278,13 @@ public class TerrainCurve : Curve
         }
 
         Destroy(terrainDummy);
+    }
+
+    private void OnDestroy()
+    {
+        // The black generator made in Awake goes with the curve (SceneGenerator.OnDisable destroys
+        // the curves), so the old cave's black fill does not stay beside the next one.
+        Destroy(blackBackgroundGenerator.gameObject);
     }
 
     /// <summary>

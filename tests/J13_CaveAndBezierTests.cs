@@ -31,7 +31,7 @@ public class J13_CaveAndBezierTests : EngineTest
 		return list;
 	}
 
-	SceneGenerator Cave (float probability)
+	SceneGenerator Cave (float probability, Vector3 at = default)
 	{
 		Random.InitState (7);
 		var terrain = Make ("terrain", g => Add<EdgeCollider2D> (g, c => c.points = new[] { Vector2.zero, new Vector2 (1, 0.5f), new Vector2 (3, 0) }));
@@ -40,7 +40,7 @@ public class J13_CaveAndBezierTests : EngineTest
 		var start = Make ("start");
 		start.transform.localScale = new Vector3 (2, 1, 1);
 		SceneGenerator gen = null;
-		Make ("cave", g => gen = Add<SceneGenerator> (g, s => {
+		Make ("cave", g => { g.transform.position = at; gen = Add<SceneGenerator> (g, s => {
 			s.terrains = new[] { terrain };
 			s.killers = new[] { killer };
 			s.blackMaterial = new Material ();
@@ -48,7 +48,7 @@ public class J13_CaveAndBezierTests : EngineTest
 			s.countOfIterations = 40;
 			s.xScaleK = 1;
 			s.killersProbability = probability;
-		}));
+		}); });
 		Engine.Frame (0.02f);
 		return gen;
 	}
@@ -56,17 +56,18 @@ public class J13_CaveAndBezierTests : EngineTest
 	[Fact]
 	public void J13_EnablingBuildsTheCaveAlongTheCurvesAndDisablingRemovesIt ()
 	{
-		var gen = Cave (0.5f);
+		var gen = Cave (0.5f, new Vector3 (50, 20));
 		Curve center = gen.GetComponents<Curve> ().Single (c => c.GetType () == typeof(Curve));
 		TerrainCurve[] sides = gen.GetComponents<TerrainCurve> ();
 		Assert.Equal (2, sides.Length);
 		Assert.Equal (42, center.vertexCount);
-		Vector3 first = sides [1].First.Value;
+		Vector3 first = sides [1].First.Value + gen.transform.position;
 		Near (gen.start.transform.position + Vector3.right, first);
 		for (int s = 0; s < 2; s++) {
 			TerrainCurve side = sides [s];
 			Transform pieces = Kids (gen, "Terrain Dummy") [s], black = Kids (gen, "BlackBackgroundGnerator") [s];
 			Assert.True (pieces.childCount > 20);
+			Assert.InRange (Points (side) [3].x, -0.001f, 0.001f);
 			Assert.Equal (pieces.childCount, black.childCount);
 			Assert.All (black.Cast<Transform> (), b => Assert.Same (gen.blackMaterial, b.GetComponent<MeshRenderer> ().sharedMaterial));
 			for (int i = 0; i + 1 < pieces.childCount; i++) {
@@ -77,6 +78,13 @@ public class J13_CaveAndBezierTests : EngineTest
 		}
 		int killers = Find (gen.transform, "Killers Dummy").childCount;
 		Assert.InRange (killers, 3, 12);
+		foreach (Transform k in Find (gen.transform, "Killers Dummy"))
+			Assert.Contains (sides, s => Enumerable.Range (0, 4001).Min (i => Vector3.Distance (k.position - gen.transform.position, s.Interp (i / 4000f))) < 0.05f);
+		gen.enabled = false;
+		Run (0.04f);
+		Assert.Empty (Object.FindObjectsOfType<MeshRenderer> ());
+		gen.enabled = true;
+		Assert.Equal (2, Kids (gen, "BlackBackgroundGnerator").Length);
 		gen.enabled = false;
 		Run (0.04f);
 		Assert.Empty (gen.GetComponents<Curve> ());
