@@ -17,11 +17,12 @@ public class AdvancedButton : AnalyticsButton
 	}
 
 	/// <summary>
-	/// The base click handling is replaced, so only onClick runs here.
+	/// The base click handling is replaced, so only onClick runs here, and only while the button is
+	/// active and interactable, as in the base button.
 	/// </summary>
 	public override void OnPointerClick (PointerEventData eventData)
 	{
-		if (onClick != null) {
+		if (onClick != null && IsActive () && IsInteractable ()) {
 			onClick.Invoke();
 		}
 	}

@@ -493,6 +493,10 @@ public partial class BezierCurve : MonoBehaviour
             DestroyPoints();
             DestroyImmediate(pathFrom);
             pathFrom = null;
+            if (endMagnet != null)
+            {
+                DestroyImmediate(endMagnet.gameObject);
+            }
         }
 
         public static void DebugDrawPath(List<Vector3> path)

@@ -103,7 +103,8 @@ public class Curve : MonoBehaviour
 
 	public void Draw (Color color, int detail)
 	{
-		if (path.Count > 1) {
+		// Interp needs at least four points.
+		if (path.Count > 3) {
 			Vector3[] vertexes = new Vector3[path.Count];
 			path.CopyTo(vertexes, 0);
 			for (int i = 0; i < vertexes.Length; ++i)

@@ -80,7 +80,7 @@ public class EvilCamera2DFollow : MonoBehaviour
 		}
 		else
 		{
-			this.m_LookAheadPos = UnityEngine.Vector3.MoveTowards(this.m_LookAheadPos, UnityEngine.Vector3.zero, Time.fixedDeltaTime * this.lookAheadReturnSpeed);
+			this.m_LookAheadPos = UnityEngine.Vector3.MoveTowards(this.m_LookAheadPos, UnityEngine.Vector3.zero, Time.deltaTime * this.lookAheadReturnSpeed);
 		}
 		UnityEngine.Vector3 vector = ((this.target.position + this.m_LookAheadPos) + (UnityEngine.Vector3.forward * this.m_OffsetZ));
 		this.newPos = UnityEngine.Vector3.SmoothDamp(this.transform.position, vector, ref this.m_CurrentVelocity, this.damping);

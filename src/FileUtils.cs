@@ -81,16 +81,18 @@ public static class FileUtils
 
 	public static void SaveFile (string fileName, object data)
 	{
-		// File.Create empties an existing file first. If Serialize throws, the exception is only
-		// logged.
+		// The data is serialized in memory first, so if Serialize throws the exception is logged
+		// and an existing file is left as it was.
 		BinaryFormatter bf = new BinaryFormatter ();
-		FileStream file = File.Create (fileName);
+		MemoryStream file = new MemoryStream ();
 		try {
 			bf.Serialize (file, data);
 		} catch (System.Exception ex) {
 			Debug.LogException (ex);
+			return;
 		} finally {
 			file.Close ();
 		}
+		File.WriteAllBytes (fileName, file.ToArray ());
 	}
 }

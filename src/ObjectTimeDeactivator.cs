@@ -5,10 +5,10 @@ public class ObjectTimeDeactivator : MonoBehaviour
 {
 	public float timeToLife;
 	public string deactivateTimeKey;
-	private float deactivateTime;
+	private double deactivateTime;
 	/// <summary>
-	/// Times are seconds since this fixed UTC epoch, stored as a float in PlayerPrefs so the
-	/// deadline survives restarts.
+	/// Times are seconds since this fixed UTC epoch, stored as a double in a PlayerPrefs string so
+	/// the deadline survives restarts to the second (a float only holds them to tens of seconds).
 	/// </summary>
 	private DateTime beginDate = new DateTime (2016, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 	
@@ -18,13 +18,13 @@ public class ObjectTimeDeactivator : MonoBehaviour
 			Debug.LogError ("GameObject: " + gameObject.name + ", ObjectTimeDeactivator.key is empty");
 		}
 
-		deactivateTime = PlayerPrefs.GetFloat (deactivateTimeKey, 0f);
+		deactivateTime = double.Parse (PlayerPrefs.GetString (deactivateTimeKey, "0"), System.Globalization.CultureInfo.InvariantCulture);
 	}
 
 	public void StartTimer ()
 	{
 		deactivateTime = GetTime () + timeToLife;
-		PlayerPrefs.SetFloat (deactivateTimeKey, deactivateTime);
+		PlayerPrefs.SetString (deactivateTimeKey, deactivateTime.ToString ("R", System.Globalization.CultureInfo.InvariantCulture));
 
 		Update ();
 	}
@@ -35,8 +35,8 @@ public class ObjectTimeDeactivator : MonoBehaviour
 		gameObject.SetActive (GetTime () < deactivateTime);
 	}
 
-	private float GetTime ()
+	private double GetTime ()
 	{
-		return (float)(DateTime.UtcNow - beginDate).TotalSeconds;
+		return (DateTime.UtcNow - beginDate).TotalSeconds;
 	}
 }

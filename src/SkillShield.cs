@@ -11,7 +11,7 @@ public class SkillShield : Skill
 
     #endregion
 
-    public static List<float> durations = new List<float> { 1f, 2f };
+    public static List<float> durations = new List<float> { 1f, 2f, 3f };
     /// <summary>
     /// prices[Level] is the cost of going from Level to Level+1, so prices[0] is never read. Three
     /// entries cap the level at 3.

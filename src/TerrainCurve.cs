@@ -81,6 +81,8 @@ public class TerrainCurve : Curve
         fullTerrainLength = 0;
 
         height.Clear();
+        begins.Clear();
+        ends.Clear();
         foreach (var terrainEntity in terrainsCreated)
         {
             Destroy(terrainEntity.terrain);

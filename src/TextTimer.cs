@@ -19,6 +19,7 @@ public class TextTimer : MonoBehaviour
 	public void StartTimer ()
 	{
 		startTime = Time.time;
+		onTimerEndInvoked = false;
 
 		if (revert && timeFrom <= 0) {
 			gameObject.LogError ("timeFrom <= 0");
@@ -37,7 +38,7 @@ public class TextTimer : MonoBehaviour
 				text.text = TextUtils.BonuesLevelInsideTimer (delta);
 				
 				if(delta == 0 && onTimerEnd != null && !onTimerEndInvoked){
-					// The flag makes onTimerEnd fire once, even though the display stays at zero
+					// The flag makes onTimerEnd fire once per start, even though the display stays at zero
 					// on every later frame.
 					onTimerEndInvoked = true;
 					onTimerEnd.Invoke ();

@@ -171,6 +171,9 @@ public class J10_TriggersTests : EngineTest
 		offer.GetComponent<ObjectTimeDeactivator> ().timeToLife = -100;
 		offer.GetComponent<ObjectTimeDeactivator> ().StartTimer ();
 		Assert.False (offer.activeSelf);
+		offer.GetComponent<ObjectTimeDeactivator> ().timeToLife = 5;
+		offer.GetComponent<ObjectTimeDeactivator> ().StartTimer ();
+		Assert.True (offer.activeSelf);
 	}
 
 	[Fact]

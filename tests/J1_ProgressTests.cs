@@ -129,5 +129,7 @@ public class J1_ProgressTests : LevelTest
 		Progress p = ProgressSaver.Load ("J1Bad");
 		Assert.Same (p, ProgressSaver.Load ("J1Bad"));
 		Assert.Equal (new object[] { "J1Bad", 0f, 0, float.MaxValue }, new object[] { p.sceneName, p.time, p.totalCountOfCachedLights, p.bestTime });
+		FileUtils.SaveFile (ProgressSaver.GetFileName ("J1Bad"), new System.Random ()); // not serializable: the file stays
+		Assert.Equal (8, new FileInfo (ProgressSaver.GetFileName ("J1Bad")).Length);
 	}
 }

@@ -59,8 +59,8 @@ public class J6_SkillsTests : EngineTest
 		shield.BuyNextLevel ();
 		shield.BuyNextLevel ();
 		shield.Activate ();
-		Run (1.5f);
-		Assert.Equal ((3, 0, true, 0), (shield.Level, Wallet.Coins, shield.IsActive, last)); // level 3 clamps to 2 s
+		Run (2.5f);
+		Assert.Equal ((3, 0, true, 0), (shield.Level, Wallet.Coins, shield.IsActive, last)); // level 3: 3 s
 		Run (0.56f);
 		shield.Activate ();
 		Assert.Equal ((false, 0, 1), (shield.IsActive, shield.Count, last));

@@ -59,6 +59,9 @@ public class J9_ControlsTests : EngineTest
 		button.OnPointerUp (data);
 		button.OnPointerClick (data);
 		Assert.Equal ("duDUC", log);
+		button.interactable = false;
+		button.OnPointerClick (data);
+		Assert.Equal ("duDUC", log);
 		Assert.Null (GameAnalyticsSDK.GameAnalytics.lastEvent);
 		var plain = Make ("Plain", g => Add<AnalyticsButton> (g, b => b.onClick.AddListener (() => log += "A"))).GetComponent<AnalyticsButton> ();
 		plain.OnPointerClick (data);

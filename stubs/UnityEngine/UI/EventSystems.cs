@@ -13,5 +13,6 @@ namespace UnityEngine.EventSystems
 	{
 		protected virtual void Awake() { }
 		protected virtual void Start() { }
+		public virtual bool IsActive() { return isActiveAndEnabled; }
 	}
 }

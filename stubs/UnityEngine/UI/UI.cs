@@ -48,6 +48,9 @@ namespace UnityEngine.UI
 
 	public class Selectable : UIBehaviour
 	{
+		public bool interactable = true;
+
+		public virtual bool IsInteractable() { return interactable; }
 		public virtual void OnPointerDown(PointerEventData eventData) { }
 		public virtual void OnPointerUp(PointerEventData eventData) { }
 	}
@@ -64,7 +67,7 @@ namespace UnityEngine.UI
 
 		void Press()
 		{
-			if (isActiveAndEnabled) onClick.Invoke();
+			if (IsActive() && IsInteractable()) onClick.Invoke();
 		}
 	}
 
