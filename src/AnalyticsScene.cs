@@ -37,7 +37,7 @@ public class AnalyticsScene : SuperAnalytics {
 	void InitGoogle(){
 		print ("Is need to initizalise Google Analytics checking...");
 		if (GoogleAnalyticsV3.instance == null) {
-			if(googleAnalytcs == null)Debug.LogError("("+Application.loadedLevelName+"), AnalyticsScene. GAV3 isn't exists");
+			if(googleAnalytcs == null){Debug.LogError("("+Application.loadedLevelName+"), AnalyticsScene. GAV3 isn't exists"); return;}
 			googleAnalytcs.productName = "MelveNia";
 			googleAnalytcs.androidTrackingCode = "UA-00000000-3";
 			googleAnalytcs.IOSTrackingCode = "UA-00000000-2";
@@ -74,7 +74,7 @@ public class AnalyticsScene : SuperAnalytics {
 			var name = n + (start?":Start":":Exit");
 			GameAnalytics.NewDesignEvent(name);
 			Amplitude.Instance.logEvent(name);
-			GoogleAnalyticsV3.instance.LogScreen(name);
+			if(GoogleAnalyticsV3.instance != null)GoogleAnalyticsV3.instance.LogScreen(name);
 			Analytics.Flurry.Instance.LogEvent(name);
 		}
 	}
@@ -86,7 +86,7 @@ public class AnalyticsScene : SuperAnalytics {
 			string name = pre + postfix;
 			GameAnalytics.NewProgressionEvent(start?GAProgressionStatus.Start:GAProgressionStatus.Complete,"level",SceneName);
 			Amplitude.Instance.logEvent(name);
-			GoogleAnalyticsV3.instance.LogScreen(name);
+			if(GoogleAnalyticsV3.instance != null)GoogleAnalyticsV3.instance.LogScreen(name);
 			Analytics.Flurry.Instance.LogEvent(name);
 			if(start)Analytics.Flurry.Instance.BeginLogEvent(pre);
 			else Analytics.Flurry.Instance.EndLogEvent(pre);

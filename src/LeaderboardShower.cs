@@ -112,6 +112,7 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
         else
         {
             UM_GameServiceManager.Instance.Connect();
+            UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
             UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
         }
     }
@@ -120,5 +121,11 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
     {
         UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
         PostData();
+        UM_GameServiceManager.Instance.ShowLeaderBoardUI(leaderboardId);
+    }
+
+    void OnDestroy()
+    {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
     }
 }

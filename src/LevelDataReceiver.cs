@@ -41,7 +41,7 @@ public class LevelDataReceiver : MonoBehaviour
                 onData.Invoke();
             }
 
-            // Returns null when no child under chaptersRoots is named after the level, and the
+            // Returns null when nothing under chaptersRoots is named after the level, and the
             // chapter branches below then read its position.
             var levelTransform = FindLevel(data.levelName);
 
@@ -85,13 +85,13 @@ public class LevelDataReceiver : MonoBehaviour
     }
 
     /// <summary>
-    /// Looks only at direct children of each root and returns the first name match.
+    /// Looks at everything under each root, inactive objects too, and returns the first name match.
     /// </summary>
     private Transform FindLevel(string levelName)
     {
         foreach (var root in chaptersRoots)
         {
-            foreach (Transform item in root)
+            foreach (Transform item in root.GetComponentsInChildren<Transform>(true))
             {
                 if (item.gameObject.name == levelName)
                 {

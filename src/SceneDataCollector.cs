@@ -4,6 +4,6 @@ public class SceneDataCollector : SceneDataGetter {
 	void OnDestroy() {
 		// Destroying the transfer object ends its DontDestroyOnLoad lifetime when this scene's
 		// collector goes away.
-		Destroy(dataTransfer.gameObject);
+		if (dataTransfer) Destroy(dataTransfer.gameObject);
 	}
 }

@@ -22,7 +22,7 @@ public class UnityAds : BaseAds {
 
 	public override bool Show( AdType adType, Callback callback ){
 		base.Show (adType, callback);
-		if (Advertisement.IsReady ( )) {
+		if (Advertisement.IsReady ( ID(adType) )) {
 			ShowOptions option = new ShowOptions();
 			option.resultCallback = AdCallback;
 			Advertisement.Show ( ID(adType), option);

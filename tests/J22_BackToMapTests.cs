@@ -18,7 +18,7 @@ public class J22_BackToMapTests : MapTest
 		rails.Chapter2 = Make ("Focus2", null, rails.transform).transform;
 		var levels = Make ("Chapter2Levels").transform;
 		Make ("Help", null, levels).transform.position = new Vector3 (10, 0, 0);
-		Make ("Fall", null, levels).transform.position = new Vector3 (40, 3, 0);
+		Make ("Fall", null, Make ("Group", null, levels).transform).transform.position = new Vector3 (40, 3, 0); // not a direct child
 		chapter = new GameObject ("Chapter2");
 		chapter.SetActive (false);
 		marker = Make ("Marker2", go => Add<TouchKitMover> (go));

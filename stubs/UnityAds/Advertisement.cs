@@ -29,7 +29,7 @@ namespace UnityEngine.Advertisements
 			isInitialized = true;
 		}
 
-		public static bool IsReady()
+		public static bool IsReady(string placementId = null)
 		{
 			return isInitialized && !noFill;
 		}

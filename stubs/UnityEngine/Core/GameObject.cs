@@ -106,19 +106,19 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
-		// Only active objects are searched, as in Unity.
-		public T[] GetComponentsInChildren<T>()
+		// Only active objects are searched unless includeInactive, as in Unity.
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
-			Collect(list);
+			Collect(list, includeInactive);
 			return list.ToArray();
 		}
 
-		void Collect<T>(List<T> list)
+		void Collect<T>(List<T> list, bool includeInactive)
 		{
-			if (!activeInHierarchy) return;
+			if (!activeInHierarchy && !includeInactive) return;
 			list.AddRange(components.OfType<T>());
-			foreach (var t in transform.children) t.gameObject.Collect(list);
+			foreach (var t in transform.children) t.gameObject.Collect(list, includeInactive);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
