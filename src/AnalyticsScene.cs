@@ -70,8 +70,8 @@ public class AnalyticsScene : SuperAnalytics {
 
 	void LogScene(bool start){
 		if(!Application.isEditor){
-			string n = "scene:"+ SceneName;
-			var name = n + (start?":Start":":Exit");
+			string pre = "scene:"+ SceneName;
+			var name = pre + (start?":Start":":Exit");
 			GameAnalytics.NewDesignEvent(name);
 			Amplitude.Instance.logEvent(name);
 			if(GoogleAnalyticsV3.instance != null)GoogleAnalyticsV3.instance.LogScreen(name);

@@ -47,10 +47,10 @@ public abstract class BaseAds
 	{
 		get
 		{
-			var array = Enum.GetValues(typeof(AdType)) as  AdType[];
+			var adTypes = Enum.GetValues(typeof(AdType)) as  AdType[];
 			var list = new List<string>();
 
-			foreach (var item in array) 
+			foreach (var item in adTypes) 
 			{
 				list.Add(adKeys[item]);
 			}

@@ -24,12 +24,12 @@ public class ClearParent : MonoBehaviour
 
 		if(cleanParallax)
         {
-			ProCamera2DParallax proCamera2D = GetComponent<ProCamera2DParallax>();
-			if(proCamera2D)
+			ProCamera2DParallax parallax = GetComponent<ProCamera2DParallax>();
+			if(parallax)
             {
 				// The parallax root uses the offset position when cleanOffset is set, and the
 				// world position otherwise.
-				proCamera2D.RootPosition = position;
+				parallax.RootPosition = position;
 			}
 		}
     }

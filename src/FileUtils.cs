@@ -84,15 +84,15 @@ public static class FileUtils
 		// The data is serialized in memory first, so if Serialize throws the exception is logged
 		// and an existing file is left as it was.
 		BinaryFormatter bf = new BinaryFormatter ();
-		MemoryStream file = new MemoryStream ();
+		MemoryStream stream = new MemoryStream ();
 		try {
-			bf.Serialize (file, data);
+			bf.Serialize (stream, data);
 		} catch (System.Exception ex) {
 			Debug.LogException (ex);
 			return;
 		} finally {
-			file.Close ();
+			stream.Close ();
 		}
-		File.WriteAllBytes (fileName, file.ToArray ());
+		File.WriteAllBytes (fileName, stream.ToArray ());
 	}
 }

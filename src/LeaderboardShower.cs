@@ -55,7 +55,7 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
     void HandleActionScoreSubmitted(UM_LeaderboardResult res)
     {
         gameObject.Log("HandleActionScoreSubmitted");
-        Animator demo = GetComponent<Animator>();
+        Animator animator = GetComponent<Animator>();
 
         if (res.IsSucceeded == true)
         {
@@ -65,9 +65,9 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
             {
                 rankObj.Animate(score.Rank + 1);
             }
-            if (demo)
+            if (animator)
             {
-                demo.SetTrigger("achieved");
+                animator.SetTrigger("achieved");
             }
         }
         else
@@ -83,16 +83,16 @@ public class LeaderboardShower : SceneDataGetterPrevSceneName
                 {
                     rankObj.Animate(score.Rank + 1);
                 }
-                if (demo)
+                if (animator)
                 {
-                    demo.SetTrigger("achieved");
+                    animator.SetTrigger("achieved");
                 }
             }
             else
             {
-                if (demo)
+                if (animator)
                 {
-                    demo.SetTrigger("fail");
+                    animator.SetTrigger("fail");
                 }
                 foreach (var rankObj in rank)
                 {

@@ -24,10 +24,10 @@ public class ObjectActivatorByParam : MonoBehaviour
 		bool active = IsActivePrefs ();
 		// activeSelf is read before SetActive, so OnHide is logged only on a visible-to-hidden
 		// change when analytics is requested.
-		bool willDisable = gameObject.activeSelf;
+		bool wasActive = gameObject.activeSelf;
 		gameObject.SetActive (active);
 
-		if (willDisable && analytics && !active) {
+		if (wasActive && analytics && !active) {
 			SuperAnalytics.AnalyticsLogEvent (gameObject, "OnHide");
 		}
 	}

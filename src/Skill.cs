@@ -95,8 +95,8 @@ public abstract class Skill : MonoBehaviour
             List<float> durations = GetDurations_private();
             // Level starts at 1, so level L reads durations[L - 1]. The index is clamped to the last
             // entry. Shield {1,2,3}: level 1 gives 1 s, level 5 gives 3 s.
-            int level = Mathf.Min(durations.Count - 1, this.Level - 1);
-            return durations[level];
+            int index = Mathf.Min(durations.Count - 1, this.Level - 1);
+            return durations[index];
         }
     }
 

@@ -17,7 +17,7 @@ public class SubtitlesObjectUpper : MonoBehaviour
 	/// Counts the active subtitle blocks, so the panel stays raised until every one has been
 	/// disabled.
 	/// </summary>
-	int active = 0;
+	int activeCount = 0;
 
 	Vector2 startAnchoredPosition;
 	float startTop;
@@ -46,7 +46,7 @@ public class SubtitlesObjectUpper : MonoBehaviour
 		var t = Time.deltaTime*speed;
 
 		// While any subtitles are shown the panel is raised by bottomOffset.
-		var targetAnchoredY = startAnchoredPosition.y + (active > 0 ? bottomOffset : 0);
+		var targetAnchoredY = startAnchoredPosition.y + (activeCount > 0 ? bottomOffset : 0);
 
 		// Only the y value is eased, from the start position; x keeps its start value when it is written back.
 		anchoredPosition.y = Mathf.Lerp (anchoredPosition.y, targetAnchoredY, t);
@@ -59,9 +59,9 @@ public class SubtitlesObjectUpper : MonoBehaviour
 	void OnStateChanched (bool active, UnityEngine.UI.Text text)
 	{
 		if (active) {
-			this.active++;
+			activeCount++;
 		} else {
-			this.active--;
+			activeCount--;
 		}
 	}
 

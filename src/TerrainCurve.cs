@@ -157,11 +157,11 @@ public class TerrainCurve : Curve
     /// </summary>
     public void GenerateFull()
     {
-        var arr = new Vector3[path.Count];
-        path.CopyTo(arr, 0);
+        var pathPoints = new Vector3[path.Count];
+        path.CopyTo(pathPoints, 0);
         do
         {
-            var entityBeginEnd = GenerateTerrain(arr);
+            var entityBeginEnd = GenerateTerrain(pathPoints);
 
             blackBackgroundGenerator.reverse = reverse;
             blackBackgroundGenerator.height = blackBackgroundHeight;

@@ -45,9 +45,9 @@ public class TrophyGroupData
             // cached trophy.
             Progress progress = ProgressSaver.Load(key);
 
-            foreach (TrophyData data2 in trophyGroupDataInKey.trophies)
+            foreach (TrophyData trophy in trophyGroupDataInKey.trophies)
             {
-                data2.ProvideProgress(progress);
+                trophy.ProvideProgress(progress);
             }
         }
 
