@@ -72,18 +72,17 @@ public class EvilCamera2DFollow : MonoBehaviour
 
 	private void CalculateCameraPosition()
 	{
-		float x = (this.target.position - this.m_LastTargetPosition).x;
-		bool flag = Mathf.Abs(x) > this.lookAheadMoveThreshold;
-		if (flag)
+		float xMoveDelta = (this.target.position - this.m_LastTargetPosition).x;
+		if (Mathf.Abs(xMoveDelta) > this.lookAheadMoveThreshold)
 		{
-			this.m_LookAheadPos = this.lookAheadFactor * UnityEngine.Vector3.right * Mathf.Sign(x);
+			this.m_LookAheadPos = this.lookAheadFactor * UnityEngine.Vector3.right * Mathf.Sign(xMoveDelta);
 		}
 		else
 		{
 			this.m_LookAheadPos = UnityEngine.Vector3.MoveTowards(this.m_LookAheadPos, UnityEngine.Vector3.zero, Time.deltaTime * this.lookAheadReturnSpeed);
 		}
-		UnityEngine.Vector3 vector = ((this.target.position + this.m_LookAheadPos) + (UnityEngine.Vector3.forward * this.m_OffsetZ));
-		this.newPos = UnityEngine.Vector3.SmoothDamp(this.transform.position, vector, ref this.m_CurrentVelocity, this.damping);
+		UnityEngine.Vector3 aheadTargetPos = ((this.target.position + this.m_LookAheadPos) + (UnityEngine.Vector3.forward * this.m_OffsetZ));
+		this.newPos = UnityEngine.Vector3.SmoothDamp(this.transform.position, aheadTargetPos, ref this.m_CurrentVelocity, this.damping);
 		this.m_LastTargetPosition = this.target.position;
 	}
 

@@ -27,15 +27,15 @@ public class LevelStars : MonoBehaviour
         // Only logs; fewer than 3 entries still throws at the index below.
         if (stars.Length != 3)
         {
-            EvilGameObjectExctentions.LogError(gameObject, "Is not 3 stars");
+            gameObject.LogError("Is not 3 stars");
         }
 
         // The share of lights caught in the best run; with no lights the share is 0 and no star
         // shows.
-        float index = progress.totalCountOfLights <= 0 ? 0 : (float)progress.bestCountOfCatchedLights / (float)progress.totalCountOfLights;
+        float caughtShare = progress.totalCountOfLights <= 0 ? 0 : (float)progress.bestCountOfCatchedLights / progress.totalCountOfLights;
         // Thresholds: at least 30% for one star, 50% for two, all lights for three.
-        stars[0].SetActive(index >= 0.3f);
-        stars[1].SetActive(index >= 0.5f);
-        stars[2].SetActive(index >= 1f);
+        stars[0].SetActive(caughtShare >= 0.3f);
+        stars[1].SetActive(caughtShare >= 0.5f);
+        stars[2].SetActive(caughtShare >= 1f);
     }
 }

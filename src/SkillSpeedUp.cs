@@ -82,10 +82,9 @@ public class SkillSpeedUp : Skill
 
     public override void ReceiveMenuData(MenuDataReceiver receiver)
     {
-        MenuDataReceiver data = receiver;
-        if (data.MenuData != null)
+        if (receiver.MenuData != null)
         {
-            Count = data.MenuData.SpeedUpCount;
+            Count = receiver.MenuData.SpeedUpCount;
         }
     }
 

@@ -124,9 +124,9 @@ public class TrophyGroupVisualizer : SceneDataGetterPrevSceneName
         foreach (TrophyData data in trophyGroup.trophies)
         {
 			string key = "Trophy:" + TrophyData.TypeExtensions.ToDescriptionString(data.type);
-			object value = data.Catched() ? "Catched" : "Missed";
+			string value = data.Catched() ? "Catched" : "Missed";
             analyticsInParameters.Add(key, value);
-            analyticsOutParameters.Add(key, (string)value);
+            analyticsOutParameters.Add(key, value);
         }
 
         SuperAnalytics.AnalyticsLogEvent(gameObject, "OnGotTrophy", sceneName, 0, analyticsInParameters, analyticsOutParameters);
