@@ -27,8 +27,7 @@ public class DailyBonus : MonoBehaviour
         string data = PlayerPrefs.GetString(KEY, DateTime.Now.ToString());
         PlayerPrefs.SetString(KEY, data);
 
-        DateTime dt = DateTime.Parse(data);
-        return dt;
+        return DateTime.Parse(data);
     }
 
     private DateTime GetLastNotificationDate()
@@ -36,8 +35,7 @@ public class DailyBonus : MonoBehaviour
         string data = PlayerPrefs.GetString(KEY, DateTime.Now.ToString());
         PlayerPrefs.SetString(KEY, data);
 
-        DateTime dt = DateTime.Parse(data);
-        return dt;
+        return DateTime.Parse(data);
     }
 
     private void SetNotification()

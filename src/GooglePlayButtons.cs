@@ -41,8 +41,7 @@ public class GooglePlayButtons : MonoBehaviour
     private int GetTime()
     {
         System.DateTime epochStart = new System.DateTime(1970, 1, 1);
-        int gap = (int)(System.DateTime.Now - epochStart).TotalMinutes;
-        return gap;
+        return (int)(System.DateTime.Now - epochStart).TotalMinutes;
     }
 
     public void GooglePlayAuthorize()

@@ -25,9 +25,7 @@ public class LevelLocker : MonoBehaviour
         // already unlocked and its lock duration is negative.
         string value = PlayerPrefs.GetString(key, DateTime.Now.AddSeconds(-100).ToString());
         // Stored with ToString and read with Parse, both in the current culture.
-        DateTime r = DateTime.Parse(value);
-
-        return r;
+        return DateTime.Parse(value);
     }
 
     public static TimeSpan GetLockDuration(string sceneName)

@@ -41,8 +41,7 @@ public class ObjectActivatorByParam : MonoBehaviour
 	{
 		// The flag is stored as 1 or 0. Only deactivation reports OnHide.
 		PlayerPrefs.SetInt (key, active ? 1 : 0);
-		bool analytics = !active;
-		RefreshLocal (analytics);
+		RefreshLocal (!active);
 	}
 
 	private bool IsActivePrefs ()
