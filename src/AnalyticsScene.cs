@@ -45,7 +45,7 @@ public class AnalyticsScene : SuperAnalytics {
 			googleAnalytcs.sessionTimeout = SESSION_TIMEOUT;
 			googleAnalytcs.bundleIdentifier = Application.bundleIdentifier;
 			googleAnalytcs.bundleVersion = Version;
-			var ga = Instantiate(googleAnalytcs) as GoogleAnalyticsV3;
+			Instantiate(googleAnalytcs);
 			print ("Google Analytics had initialised");
 		}
 	}

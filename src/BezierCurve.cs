@@ -221,8 +221,6 @@ public partial class BezierCurve : MonoBehaviour
 
             for (int i = 0; i < next.Length; i++)
             {
-                var item = next[i];
-
                 nextPathes[i].Update(start, startMagnet.position, distanceBetweenPoints, approximationDetail, magnetPoints.transform, generatePoint, endMagnetPositions[i]);
             }
 
@@ -408,7 +406,7 @@ public partial class BezierCurve : MonoBehaviour
 
         private GameObject CreatePoint(Transform parent, Vector3 position)
         {
-            var gameObject = Instantiate(pointObject, position, Quaternion.identity) as GameObject;
+            var gameObject = Instantiate(pointObject, position, Quaternion.identity);
             gameObject.transform.SetParent(parent);
             gameObject.transform.localScale = Vector3.one;
             return gameObject;

@@ -12,7 +12,7 @@ public class CameraLookSmartTarget : MonoBehaviour {
 	void Start () {
 		if(follow!=null && follow.target!=null){
 			GameObject _target = new GameObject();
-			smartTarget = Instantiate (_target,follow.target.transform.position,follow.target.transform.rotation) as GameObject;
+			smartTarget = Instantiate (_target,follow.target.transform.position,follow.target.transform.rotation);
 			smartTarget.name= "Camera smart lookAt";
 			originTarget = follow.target;
 			follow.target = smartTarget.transform;

@@ -72,7 +72,7 @@ public class KillersGenerator : MonoBehaviour {
 		
 		GameObject dummy = new GameObject("Killer Dummy");
 		GameObject origin = killers[Random.Range(0, killers.Length)];
-		GameObject go = (GameObject) Instantiate(origin, point, Quaternion.identity);
+		GameObject go = Instantiate(origin, point, Quaternion.identity);
 		KillerGeneratorTransformer transformer = go.GetComponentInChildren<KillerGeneratorTransformer>();
 		// The prefab is shifted so its transformer child, not its root, sits on the curve point.
 		go.transform.position -= transformer.transform.localPosition;

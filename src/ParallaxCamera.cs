@@ -21,7 +21,7 @@ public class ParallaxCamera : MonoBehaviour {
 		// With heightScale 100 on a 1080-pixel screen, the size is 1080 / 200 = 5.4, giving 100
 		// pixels per unit.
 		if (heightScale > 0 && mainCamera != null) {
-			mainCamera.orthographicSize = ((float)Screen.height) / ((float)(heightScale * 2));
+			mainCamera.orthographicSize = ((float)Screen.height) / (heightScale * 2);
 		}
 	}
 

@@ -87,7 +87,7 @@ public class QuestManager : MonoBehaviour
                 questActors[index].count = quest.CurrentAmount;
                 questActors[index].maxCount = quest.TargetAmount;
                 // A target of 0 shows as an empty bar, to avoid dividing by zero.
-                questActors[index].progress.fillAmount = quest.TargetAmount == 0 ? 0f : (float)quest.CurrentAmount / (float)quest.TargetAmount;
+                questActors[index].progress.fillAmount = quest.TargetAmount == 0 ? 0f : (float)quest.CurrentAmount / quest.TargetAmount;
                 questActors[index].targetCount = quest.CurrentAmount;
                 questActors[index].title = quest.GetTitle();
                 questActors[index].targetFillAmount = questActors[index].progress.fillAmount;
@@ -204,7 +204,7 @@ public class QuestManager : MonoBehaviour
             else
             {
                 // No check for a zero target here, unlike in Init.
-                questActors[index].targetFillAmount = (float)quest.CurrentAmount / (float)quest.TargetAmount;
+                questActors[index].targetFillAmount = (float)quest.CurrentAmount / quest.TargetAmount;
                 questActors[index].targetCount = quest.CurrentAmount;
             }
             questActors[index].maxCount = quest.TargetAmount;

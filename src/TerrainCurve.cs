@@ -184,7 +184,7 @@ public class TerrainCurve : Curve
     private Vector2[] GenerateTerrain(Vector3[] path)
     {
         GameObject prefab = terrains[Random.Range(0, terrains.Length)];
-        var terrain = (GameObject)Instantiate(prefab, Vector3.zero, Quaternion.identity);
+        var terrain = Instantiate(prefab, Vector3.zero, Quaternion.identity);
 
         EdgeCollider2D collider = terrain.GetComponentInChildren<EdgeCollider2D>();
 
