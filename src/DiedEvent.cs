@@ -47,7 +47,7 @@ public class DiedEvent : AnalyticsActivateObject {
 
 				// The fade ignores time scale, so it still runs under slow motion. When it
 				// finishes it calls OnCompleteAnimationCameraHide, which then respawns.
-				iTween.ValueTo (spriteRenderer.gameObject, iTween.Hash ("time", cameraHideTime, "amount", 1, "from", 0f, "to", 1f, "onupdatetarget", Camera.main.gameObject, "onupdate", "OnHiderUpdate", "oncompletetarget", gameObject, "oncomplete", "OnCompleteAnimationCameraHide", "looptype", iTween.LoopType.none, "easetype", iTween.EaseType.OutQuart, "ignoretimescale", true));
+				iTween.ValueTo (spriteRenderer.gameObject, iTween.Hash ("time", cameraHideTime, "amount", 1, "from", 0f, "to", 1f, "onupdatetarget", Camera.main.gameObject, "onupdate", "OnHiderUpdate", "oncompletetarget", gameObject, "oncomplete", "OnCompleteAnimationCameraHide", "looptype", iTween.LoopType.none, "easetype", iTween.EaseType.easeOutQuart, "ignoretimescale", true));
 			} else
 				Respawn ();
 			// Normal music fades out over the same time as the screen hide.

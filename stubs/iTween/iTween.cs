@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, OutQuart }
+	public enum EaseType { linear, easeOutQuart }
 	public enum LoopType { none }
 
 	string type;
@@ -67,7 +67,7 @@ public class iTween : MonoBehaviour
 			runningTime += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
 		}
 		float t = time > 0f ? Mathf.Clamp01(runningTime / time) : 1f;
-		Apply(easeType == EaseType.OutQuart ? 1f - (float)Math.Pow(1f - t, 4) : t);
+		Apply(easeType == EaseType.easeOutQuart ? 1f - (float)Math.Pow(1f - t, 4) : t);
 		if (t >= 1f) {
 			Call("oncomplete", args["oncompleteparams"]);
 			Destroy(this);
