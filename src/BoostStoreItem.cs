@@ -24,11 +24,11 @@ public abstract class BoostStoreItem : MonoBehaviour
     [Space]
     public UnityEngine.Events.UnityEvent onNotEnoughMoney;
     
+    protected int CurrentCount { get; private set; }
     /// <summary>
     /// Bought counts every purchase made in this component's lifetime, and it raises the price of
     /// later purchases.
     /// </summary>
-    protected int CurrentCount { get; private set; }
     protected int Bought { get; private set; }
 
     protected abstract int CalcPrice();
