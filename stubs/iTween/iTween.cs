@@ -96,7 +96,7 @@ public class iTween : MonoBehaviour
 			transform.position = a + (b - a) * p;
 			return;
 		}
-		float x = Convert.ToSingle(from), y = Convert.ToSingle(to), value = x + (y - x) * p;
+		float start = Convert.ToSingle(from), end = Convert.ToSingle(to), value = start + (end - start) * p;
 		if (type == "audio") {
 			audioSource.volume = value;
 		} else {

@@ -39,12 +39,12 @@ namespace UnityEngine
 		}
 
 		// Delivers Awake/OnEnable (on) or OnDisable (off) through this object and its active children.
-		internal void Activate(bool on_)
+		internal void Activate(bool on)
 		{
 			foreach (var c in components.ToArray())
-				if (on_) c.Wake(); else c.Sleep();
+				if (on) c.Wake(); else c.Sleep();
 			foreach (var t in transform.children.ToArray())
-				if (t.gameObject.activeSelf_) t.gameObject.Activate(on_);
+				if (t.gameObject.activeSelf_) t.gameObject.Activate(on);
 		}
 
 		internal void Kill()
