@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
@@ -12,7 +11,7 @@ public class J10_TriggersTests : EngineTest
 		return new GameObject ("Player").AddComponent<Collider2D> ();
 	}
 
-	static UnityEvent Counting (List<string> log, string name)
+	static Button.ButtonClickedEvent Logging (List<string> log, string name)
 	{
 		var e = new Button.ButtonClickedEvent ();
 		e.AddListener (() => log.Add (name));
@@ -27,14 +26,14 @@ public class J10_TriggersTests : EngineTest
 		var trigger = Make ("Trigger", g => Add<ActiveTrigger> (g, t => {
 			t.activationObjects = new[] { door };
 			t.deactivateChildren = true;
-			t.enter = Counting (log, "enter");
-			t.exit = Counting (log, "exit");
-			t.always = Counting (log, "always");
+			t.enter = Logging (log, "enter");
+			t.exit = Logging (log, "exit");
+			t.always = Logging (log, "always");
 		}));
 		var child = Make ("Child", null, trigger.transform);
 		var advanced = Make ("Advanced", g => Add<AdvancedTrigger> (g, t => {
-			t.onEnter = Counting (log, "onEnter");
-			t.onExit = Counting (log, "onExit");
+			t.onEnter = Logging (log, "onEnter");
+			t.onExit = Logging (log, "onExit");
 		}));
 		var lamp = Make ("Lamp");
 		var onEnable = Make ("OnEnable", g => Add<OnEnableTrigger> (g, t => t.activateObjects = new[] { lamp }));
@@ -142,7 +141,7 @@ public class J10_TriggersTests : EngineTest
 			var panel = Make ("Panel", g => Add<ObjectActivatorByParam> (g, a => a.key = "tutorial"));
 			Make ("Getter", g => Add<ObjectDeactivatorParamGetter> (g, p => {
 				p.deactivator = panel.GetComponent<ObjectActivatorByParam> ();
-				p.onActivated = (Button.ButtonClickedEvent)Counting (calls, "activated");
+				p.onActivated = Logging (calls, "activated");
 			}));
 			Engine.Frame (0.02f);
 			Assert.Equal (run == 1, panel.activeSelf);
@@ -191,7 +190,7 @@ public class J10_TriggersTests : EngineTest
 		Assert.True (on.activeSelf && !off.activeSelf);
 
 		Make ("Sequence", g => Add<AnimationSequence> (g, s => {
-			s.sequence = new[] { (Button.ButtonClickedEvent)Counting (log, "a"), (Button.ButtonClickedEvent)Counting (log, "b") };
+			s.sequence = new[] { Logging (log, "a"), Logging (log, "b") };
 			s.Duration = new List<float> { 0.5f, 0 };
 		}));
 		Run (0.9f, 0.1f);
@@ -203,8 +202,8 @@ public class J10_TriggersTests : EngineTest
 
 		log.Clear ();
 		var dialog = Make ("Dialog", g => Add<Dialog> (g, d => {
-			d.onOpen = Counting (log, "open");
-			d.onClose = Counting (log, "close");
+			d.onOpen = Logging (log, "open");
+			d.onClose = Logging (log, "close");
 		})).GetComponent<Dialog> ();
 		dialog.gameObject.SetActive (false);
 		var animator = dialog.GetComponent<Animator> ();
