@@ -161,6 +161,7 @@ public class J17_ShopAndServicesTests : EngineTest
 		var other = Ads (out int[] m);
 		Advertisement.noFill = true;
 		other.Show ();
+		Assert.Equal (new[] { 1, 0, 0, 0 }, m);
 		Engine.Frame (0.02f);
 		ads.Show ();
 		Engine.Frame (0.02f);

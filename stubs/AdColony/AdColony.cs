@@ -26,7 +26,7 @@ public static class AdColony
 			return false;
 		}
 		Debug.Log("AdColony: video " + zoneId + " shown to the end");
-		if (OnVideoFinished != null) OnVideoFinished(true);
+		Engine.Later(() => { if (OnVideoFinished != null) OnVideoFinished(true); });
 		return true;
 	}
 }
